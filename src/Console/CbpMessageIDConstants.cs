@@ -1,0 +1,44 @@
+using System.Globalization;
+
+namespace Ixriren.Framework.Console
+{
+	/// <summary>
+	/// Format helpers for the console message templates; each places its single argument in the
+	/// current culture.
+	/// </summary>
+	internal static class CbpMessageIDConstants
+	{
+		public static string GetConsoleMessageCode(object arg0)
+		{
+			var value = CbpMessageID.ConsoleMessageCode;
+			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+		}
+		
+		public static string GetConsoleMessageException(object arg0)
+		{
+			var value = CbpMessageID.ConsoleMessageException;
+			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+		}
+		
+		public static string GetConsoleMessageExceptionAction(object arg0)
+		{
+			var value = CbpMessageID.ConsoleMessageExceptionAction;
+			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+		}
+		
+		public static string ConsoleMessageExceptionStack
+		{
+			get
+			{
+				return CbpMessageID.ConsoleMessageExceptionStack;
+			}
+		}
+		
+		public static string GetConsoleMessageExceptionToDo(object arg0)
+		{
+			var value = CbpMessageID.ConsoleMessageExceptionToDo;
+			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+		}
+		
+	}
+}
