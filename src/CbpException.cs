@@ -363,10 +363,10 @@ namespace Ixriren.Framework
 				// On a malformed id, the semicolon-split pieces are padded with the error text and
 				// cut to three, so callers can always index 0 to 2. For example, "X" gives X,
 				// error, error.
-				return cbpExceptionID.Split(';')
-					                 .Select(s => s.Trim('"', ' '))
-									 .Append(errorMessage)
-									 .Append(errorMessage)
+				return EnumerableExtension.Append(EnumerableExtension.Append(cbpExceptionID.Split(';')
+					                 .Select(s => s.Trim('"', ' ')),
+									 errorMessage),
+									 errorMessage)
 									 .Take(3)
 									 .ToArray();
 			}

@@ -350,5 +350,87 @@ namespace Ixriren.Framework {
                 return ResourceManager.GetString("XmlSchemaValidator_ERROR", resourceCulture);
             }
         }
+    
+        
+        /// <summary>
+        ///   Looks up a localized string similar to an option given twice.
+        /// </summary>
+        internal static string COMMANDLINE_DUPLICATE_OPTION {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_DUPLICATE_OPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to a command line error.
+        /// </summary>
+        internal static string COMMANDLINE_GENERAL {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_GENERAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to an unknown option.
+        /// </summary>
+        internal static string COMMANDLINE_INVALID_OPTION {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_INVALID_OPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to an invalid parameter.
+        /// </summary>
+        internal static string COMMANDLINE_INVALID_PARAMETER {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_INVALID_PARAMETER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to an invalid option value.
+        /// </summary>
+        internal static string COMMANDLINE_INVALID_VALUE {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_INVALID_VALUE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to a missing required option or parameter.
+        /// </summary>
+        internal static string COMMANDLINE_MISSING_OPTION_OR_PARAMETER {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_MISSING_OPTION_OR_PARAMETER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to an option without its value.
+        /// </summary>
+        internal static string COMMANDLINE_MISSING_VALUE {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_MISSING_VALUE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to an option that takes one value given several times.
+        /// </summary>
+        internal static string COMMANDLINE_MULTIPLE_OPTION {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_MULTIPLE_OPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to a parameter beyond the expected ones.
+        /// </summary>
+        internal static string COMMANDLINE_UNKNOWN_PARAMETER {
+            get {
+                return ResourceManager.GetString("COMMANDLINE_UNKNOWN_PARAMETER", resourceCulture);
+            }
+        }
     }
 }

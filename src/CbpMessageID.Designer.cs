@@ -538,5 +538,51 @@ namespace Ixriren.Framework {
                 return ResourceManager.GetString("Unknown", resourceCulture);
             }
         }
+    
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the code of an error.
+        /// </summary>
+        public static string ConsoleMessageCode {
+            get {
+                return ResourceManager.GetString("ConsoleMessageCode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the message of an error.
+        /// </summary>
+        public static string ConsoleMessageException {
+            get {
+                return ResourceManager.GetString("ConsoleMessageException", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the action that failed.
+        /// </summary>
+        public static string ConsoleMessageExceptionAction {
+            get {
+                return ResourceManager.GetString("ConsoleMessageExceptionAction", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the call stack header.
+        /// </summary>
+        public static string ConsoleMessageExceptionStack {
+            get {
+                return ResourceManager.GetString("ConsoleMessageExceptionStack", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to what to do about an error.
+        /// </summary>
+        public static string ConsoleMessageExceptionToDo {
+            get {
+                return ResourceManager.GetString("ConsoleMessageExceptionToDo", resourceCulture);
+            }
+        }
     }
 }

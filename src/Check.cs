@@ -124,5 +124,17 @@ namespace Ixriren.Framework
         {
             throw new InvalidOperationException(message);
         }
+
+        /// <summary>
+        /// Argument guards, written Check.Argument.IsNotNull(value, name).
+        /// </summary>
+        public static class Argument
+        {
+            [DebuggerNonUserCode]
+            public static void IsNotNull([ValidatedNotNull]object value, string name)
+            {
+                ArgumentNotNull(value, name);
+            }
+        }
     }
 }

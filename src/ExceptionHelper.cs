@@ -114,6 +114,65 @@ namespace Ixriren.Framework
       }
 
       /// <summary>
+      /// Encapsulates a try/catch block that catches only the exceptions of the listed types (and
+      /// of their subtypes) into the <paramref name="catcher"/>; any other exception propagates.
+      /// </summary>
+      public static void TryCatch<TException1, TException2>(Action action, Action<Exception> catcher)
+         where TException1 : Exception
+         where TException2 : Exception
+      {
+         TryCatch(action, catcher, typeof(TException1), typeof(TException2));
+      }
+
+      /// <summary>
+      /// Catches only the exceptions of the three listed types into the <paramref name="catcher"/>.
+      /// </summary>
+      public static void TryCatch<TException1, TException2, TException3>(Action action, Action<Exception> catcher)
+         where TException1 : Exception
+         where TException2 : Exception
+         where TException3 : Exception
+      {
+         TryCatch(action, catcher, typeof(TException1), typeof(TException2), typeof(TException3));
+      }
+
+      /// <summary>
+      /// Catches only the exceptions of the four listed types into the <paramref name="catcher"/>.
+      /// </summary>
+      public static void TryCatch<TException1, TException2, TException3, TException4>(Action action, Action<Exception> catcher)
+         where TException1 : Exception
+         where TException2 : Exception
+         where TException3 : Exception
+         where TException4 : Exception
+      {
+         TryCatch(action, catcher, typeof(TException1), typeof(TException2), typeof(TException3), typeof(TException4));
+      }
+
+      /// <summary>
+      /// Catches only the exceptions of the five listed types into the <paramref name="catcher"/>.
+      /// </summary>
+      public static void TryCatch<TException1, TException2, TException3, TException4, TException5>(Action action, Action<Exception> catcher)
+         where TException1 : Exception
+         where TException2 : Exception
+         where TException3 : Exception
+         where TException4 : Exception
+         where TException5 : Exception
+      {
+         TryCatch(action, catcher, typeof(TException1), typeof(TException2), typeof(TException3), typeof(TException4), typeof(TException5));
+      }
+
+      private static void TryCatch(Action action, Action<Exception> catcher, params Type[] exceptionTypes)
+      {
+         Check.ArgumentNotNull(catcher, "catcher");
+         TryHandle(action, ex =>
+         {
+            if (!Array.Exists(exceptionTypes, t => t.IsInstanceOfType(ex)))
+               return false;
+            catcher(ex);
+            return true;
+         });
+      }
+
+      /// <summary>
       /// These three are never passed to a handler or catcher.
       /// </summary>
       private static bool IsCriticalException(Exception exception)

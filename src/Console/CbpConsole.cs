@@ -288,9 +288,9 @@ namespace Ixriren.Framework.Console
                         returnCode = CbpConsoleErrorCode.Exception;
 					}
 
-					// Returning false marks the exception as handled, so Run returns the code set
+					// Returning true marks the exception as handled, so Run returns the code set
 					// here instead of throwing.
-					return false;
+					return true;
 				});
 
             return returnCode;
@@ -474,14 +474,16 @@ namespace Ixriren.Framework.Console
 			if (s.Length < length)
 				return s;
 
-			return new string(s.Substring(0, length - 2).Append('…').ToArray());
+			return new string(EnumerableExtension.Append(s.Substring(0, length - 2), '…').ToArray());
 		}
 
 		private static int ConsoleWindowWidth()
 		{
 			try
 			{
-				return System.Console.WindowWidth;
+				var width = System.Console.WindowWidth;
+				// Mono gives 0 instead of throwing when there is no terminal.
+				return width > 0 ? width : 80;
 			}
 			catch (IOException)
 			{

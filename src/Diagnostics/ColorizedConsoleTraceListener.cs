@@ -10,7 +10,7 @@ namespace Ixriren.Framework.Diagnostics
         public ColorizedConsoleTraceListener()
         {
             // The colour is captured once at construction; WriteLine restores it.
-            defaultColor = Console.ForegroundColor;
+            defaultColor = System.Console.ForegroundColor;
         }
 
         public override void Write(string message)
@@ -25,7 +25,7 @@ namespace Ixriren.Framework.Diagnostics
         {
             SetColor(message);
             base.WriteLine(message);
-            Console.ForegroundColor = defaultColor;
+            System.Console.ForegroundColor = defaultColor;
         }
 
         static void SetColor(string message)
@@ -36,17 +36,17 @@ namespace Ixriren.Framework.Diagnostics
                 // markers is shown in red.
                 if (message.Contains(" Error:"))
                 {
-                    Console.ForegroundColor = ConsoleColor.Red;
+                    System.Console.ForegroundColor = ConsoleColor.Red;
                 }
                 else
                     if (message.Contains(" Warning:"))
                     {
-                        Console.ForegroundColor = ConsoleColor.Yellow;
+                        System.Console.ForegroundColor = ConsoleColor.Yellow;
                     }
                     else
                         if (message.Contains(" Information:"))
                         {
-                            Console.ForegroundColor = ConsoleColor.Cyan;
+                            System.Console.ForegroundColor = ConsoleColor.Cyan;
                         }
             }
         }

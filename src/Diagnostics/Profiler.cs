@@ -208,7 +208,7 @@ namespace Ixriren.Framework.Diagnostics
         {
             // The configuration is disposed right after the flag is read, which also deletes its
             // temporary copy.
-            using (IConfiguration configuration = ConfigurationFactory.GetConfiguration(null))
+            using (IConfiguration configuration = ConfigurationFactory.GetConfiguration((string)null))
             {
                 ProfilerSection profilerSection = configuration.Configuration.GetSection<ProfilerSection>(PROFILER_SECTION);
                 // A missing section means profiling stays off.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Reflection;
 using Ixriren.Framework.Linq;
 
@@ -8,6 +9,14 @@ namespace Ixriren.Framework.Reflection
 {
     public static class TypeExtension
     {
+        /// <summary>
+        /// The attributes of type T, inherited ones included.
+        /// </summary>
+        public static IEnumerable<T> Attributes<T>(this ICustomAttributeProvider provider) where T : Attribute
+        {
+            return provider.Attributes<T>(true);
+        }
+
         public static IEnumerable<T> Attributes<T>(this ICustomAttributeProvider provider, bool inherit) where T : Attribute
         {
             Check.ArgumentNotNull(provider, "provider");

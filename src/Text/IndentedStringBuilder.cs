@@ -60,7 +60,7 @@ namespace Ixriren.Framework.Text
 			Check.ArgumentNotNull(value, "value");
 
             // With IndentCount 2 and a tab, "x" becomes "\t\tx".
-            return string.Concat(Enumerable.Repeat(IndentChars, IndentCount).Append(value));
+            return string.Concat(EnumerableExtension.Append(Enumerable.Repeat(IndentChars, IndentCount), value));
         }
 
         public IndentedStringBuilder AppendLine()

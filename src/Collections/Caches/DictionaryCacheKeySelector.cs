@@ -8,7 +8,7 @@ namespace Ixriren.Framework.Collections.Caches
     /// <remarks>Suppression du 'CA1710 : Les éléments doivent contenir un suffixe correct' car le comportement
     /// DicionnaryCacheKeySelector est unique, du fait de la specification, selon ses classes dervivées </remarks>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1710:IdentifiersShouldHaveCorrectSuffix", Justification = "FUSOB")]
-    public class DictionaryCacheKeySelector<T> : ICache<T>
+    public class DictionaryCacheKeySelector<T> : ICache<T>, IEnumerable<T>
     {
         DictionaryCache<CacheItem> _dico;
         Func<T, object> _keySelector;

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Ixriren.Framework.Tools.Expressions;
+using Irony.Ast;
 using Irony.Parsing;
 
 namespace Ixriren.Framework.Tools.Ast
@@ -74,7 +75,7 @@ namespace Ixriren.Framework.Tools.Ast
             base.Init(context, treeNode);
             // The token text is upper-cased with the invariant culture before parsing, so operator
             // words match without regard to case or the current culture.
-            Value = AdditionOperatorHelper.Parse(treeNode.FirstChild.FindTokenAndGetText().ToUpperInvariant());
+            Value = AdditionOperatorHelper.Parse(treeNode.ChildNodes[0].FindTokenAndGetText().ToUpperInvariant());
             AsString = Value.ToString();
         }
     }
@@ -119,7 +120,7 @@ namespace Ixriren.Framework.Tools.Ast
         public override void Init(ParsingContext context, ParseTreeNode treeNode)
         {
             base.Init(context, treeNode);
-            Value = ProductOperatorHelper.Parse(treeNode.FirstChild.FindTokenAndGetText().ToUpperInvariant());
+            Value = ProductOperatorHelper.Parse(treeNode.ChildNodes[0].FindTokenAndGetText().ToUpperInvariant());
             AsString = Value.ToString();
         }
     }
@@ -163,7 +164,7 @@ namespace Ixriren.Framework.Tools.Ast
         public override void Init(ParsingContext context, ParseTreeNode treeNode)
         {
             base.Init(context, treeNode);
-            Value = SignHelper.Parse(treeNode.FirstChild.FindTokenAndGetText().ToUpperInvariant());
+            Value = SignHelper.Parse(treeNode.ChildNodes[0].FindTokenAndGetText().ToUpperInvariant());
             AsString = Value.ToString();
         }
     }

@@ -30,7 +30,7 @@ namespace Ixriren.Framework.Tools.Ast {
             if (parseTree.HasErrors()) {
                 // Messages are only formatted when a trace listener exists.
                 if (Trace.Listeners.Count > 0) {
-                    foreach (ParserMessage message in parseTree.ParserMessages) {
+                    foreach (Irony.LogMessage message in parseTree.ParserMessages) {
                         Trace.TraceError("Arithmetic parse error at " + message.Location + " : " + message.Message);
                     }
                 }

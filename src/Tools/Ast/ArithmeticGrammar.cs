@@ -73,7 +73,7 @@ namespace Ixriren.Framework.Tools.Ast
 			ParameterReference.Rule = ToTerm("[") + Identifier + ToTerm("]");
 			CustomFunctionCall.Rule = ToTerm("@") + Identifier + ToTerm("(") + Parameters + ToTerm(")");
 			// At least one argument is required; "@f()" fails to parse.
-			Parameters.Rule = Grammar.MakePlusRule(Parameters, ToTerm(","), ArithmeticExpression);
+			Parameters.Rule = MakePlusRule(Parameters, ToTerm(","), ArithmeticExpression);
 			// Commas and parentheses are dropped from the tree; brackets, "@" and the operator
 			// tokens stay.
 			base.MarkPunctuation(new string[]{",", "(", ")"});
@@ -94,6 +94,9 @@ namespace Ixriren.Framework.Tools.Ast
 			// Both integer and float literals become decimal, so "3" and "3.5" give the same value
 			// type.
 			Number.DefaultFloatType = TypeCode.Decimal;
+			// The nodes read the token values of these terminals: they get no AST node of their own.
+			Identifier.SetFlag(TermFlags.NoAstNode);
+			Number.SetFlag(TermFlags.NoAstNode);
 			NumberLiteral number = Number;
 			TypeCode[] defaultIntTypes = new TypeCode[1];
 			defaultIntTypes[0] = TypeCode.Decimal;
