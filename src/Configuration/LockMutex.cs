@@ -14,6 +14,7 @@ namespace Ixriren.Framework.Configuration
     internal class LockMutex : IDisposable
     {
         private Mutex _mutex;
+        private bool _owned;
 
         public LockMutex(string name)
         {
@@ -33,15 +34,20 @@ namespace Ixriren.Framework.Configuration
             MutexAccessRule rule = new MutexAccessRule(sid, MutexRights.FullControl, AccessControlType.Allow);
             MutexSecurity mutexSecurity = new MutexSecurity();
             mutexSecurity.AddAccessRule(rule);
-            _mutex.SetAccessControl(mutexSecurity);
-            _mutex.WaitOne();
+            // Mutex access control exists on Windows only (Mono throws PlatformNotSupportedException).
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                _mutex.SetAccessControl(mutexSecurity);
+            }
+            _owned = _mutex.WaitOne();
         }
 
         /// <summary>
-        /// The finalizer releases the mutex from the finalizer thread, which does not own it.
+        /// Only the owner thread can release the mutex, so the finalizer thread never does.
         /// </summary>
         ~LockMutex()
         {
+            _owned = false;
             Dispose();
         }
 
@@ -49,7 +55,11 @@ namespace Ixriren.Framework.Configuration
         {
             if (_mutex != null)
             {
-                _mutex.ReleaseMutex();
+                if (_owned)
+                {
+                    _owned = false;
+                    _mutex.ReleaseMutex();
+                }
                 _mutex.Dispose();
             }
             GC.SuppressFinalize(this);
