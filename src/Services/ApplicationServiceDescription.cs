@@ -33,7 +33,7 @@ namespace Ixriren.Framework.Services
 		/// <see cref="IApplicationServiceDescription.HostingMode"/>
 		/// </param>
 		internal ApplicationServiceDescription(string registerAs, Type implementation, bool autoStart, ServiceHostingMode hostingMode, Object provider)
-			: this(registerAs, implementation.FullName, autoStart, hostingMode, provider, Enumerable.Empty<string>())
+			: this(registerAs, implementation, autoStart, hostingMode, provider, Enumerable.Empty<string>())
 		{
 		}
 
@@ -53,7 +53,7 @@ namespace Ixriren.Framework.Services
 		/// <see cref="IApplicationServiceDescription.HostingMode"/>
 		/// </param>
 		internal ApplicationServiceDescription(string registerAs, Type implementation, bool autoStart, ServiceHostingMode hostingMode, Object provider, IEnumerable<string> subcontracts)
-			: this(registerAs, implementation.FullName, autoStart, hostingMode, provider, subcontracts)
+			: this(registerAs, implementation.AssemblyQualifiedName, autoStart, hostingMode, provider, subcontracts)
 		{
 			// Caching the given Type here spares the Implementation getter a Type.GetType lookup
 			// by name, which could otherwise fail or resolve differently.

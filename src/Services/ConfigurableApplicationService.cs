@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics.CodeAnalysis;
 using Ixriren.Framework.Configuration;
+using Ixriren.Framework.Diagnostics;
 using Ixriren.Framework.Services.Configuration;
 using Ixriren.Framework.Services.Log;
 

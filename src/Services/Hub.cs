@@ -86,7 +86,7 @@ namespace Ixriren.Framework.Services
                 // rather than as a load error.
                 if (tImplementation == null)
                 {
-                    throw HubManagerException.Create_SERVICE_IMPL_NOT_FOUND_CAUSE(desc.RegisterAs, desc.Implementation);
+                    throw HubManagerException.Create_SERVICE_IMPL_NOT_FOUND_CAUSE(desc.RegisterAs, desc.ImplementationAsString);
                 }
 
                   Func<ServiceInstanceDefinition, object> creator =
@@ -243,7 +243,7 @@ namespace Ixriren.Framework.Services
         private static ServiceInstanceDefinition CreateServiceInstanceDefinition<T>(IHub hub, object instance, bool isLoaded)
         {
             ServiceInstanceDefinition svcInstance = CreateServiceInstanceDefinition(instance.GetType(), typeof(T).FullName, x => { return new FactoryPassThrough(instance); });
-            if (svcInstance.CreateInstance(hub) != null && svcInstance.CreateInstance(hub) != null)
+            if (svcInstance.CreateInstance(hub) != null)
                 svcInstance.Loaded = isLoaded;
             return svcInstance;
         }
@@ -976,7 +976,7 @@ namespace Ixriren.Framework.Services
             monitorableAttributes.Add("InstanceServicesCount", typeof(int));
             monitorableAttributes.Add("StartedServicesCount", typeof(int));
             monitorableAttributes.Add("RegisteredServices", typeof(IEnumerable<string>));
-            monitorableAttributes.Add("MonitorableServicesCount", typeof(int));
+            monitorableAttributes.Add("BasicApplicationServicesCount", typeof(int));
             monitorableAttributes.Add("MonitorableServices", typeof(IEnumerable<string>));
         }
 

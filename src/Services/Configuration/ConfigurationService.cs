@@ -289,7 +289,7 @@ namespace Ixriren.Framework.Services.Configuration
 			monitorableAttributes.Add(MONITORABLE_ROOT_CONFIG_PATH, typeof(string));
 			monitorableAttributes.Add(MONITORABLE_CONFIG_PATH, typeof(System.Uri));
 			monitorableAttributes.Add(MONITORABLE_ACTUAL_CONFIG_FILE, typeof(string));
-			monitorableAttributes.Add(MONITORABLE_CONFIG_SECTIONS_COUNT, typeof(uint));
+			monitorableAttributes.Add(MONITORABLE_CONFIG_SECTIONS_COUNT, typeof(int));
 			monitorableAttributes.Add(MONITORABLE_CONFIG_SECTIONS, typeof(IEnumerable<string>));
 
 			foreach (KeyValuePair<string, object> item in this.CurrentConfiguration.ConfigurationMetadata)

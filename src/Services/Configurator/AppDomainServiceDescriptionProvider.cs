@@ -74,7 +74,7 @@ namespace Ixriren.Framework.Services.Configurator
                     fileList = fileList.Union(Directory.GetFiles(ServicesPath, HeaderFilter + "*.exe"));
 
                 // IsAssembly filters out non-assembly files before any load is attempted.
-                return fileList.Where(f => f.IsAssembly());
+                return fileList.Where(f => FileHelper.IsAssembly(f));
             }
         }
 

@@ -246,7 +246,7 @@ namespace Ixriren.Framework.Services.Context
         {
             base.GetMonitorableAttributes(monitorableAttributes);
             // Names declared here must match the ones registered in OnStartMonitoring.
-            monitorableAttributes.Add(MONITORABLE_CONTEXT_TYPES_COUNT, typeof(UInt32));
+            monitorableAttributes.Add(MONITORABLE_CONTEXT_TYPES_COUNT, typeof(long));
             monitorableAttributes.Add(MONITORABLE_CONTEXT_TYPES, typeof(IEnumerable<String>));
 
             _cacheLock.EnterReadLock();

@@ -64,6 +64,41 @@ namespace Ixriren.Framework.Services.Context
 		}
 
 		/// <summary>
+		/// Creates a continuation that runs <paramref name="action"/> only when the target <see cref="T:System.Threading.Tasks.Task"/> ran to completion.
+		/// </summary>
+		/// <param name="task">The task.</param>
+		/// <param name="action">The action to run after the task.</param>
+		/// <param name="cancellationToken">A <see cref="T:System.Threading.CancellationToken" /> that will be assigned to the new continuation task.</param>
+		/// <param name="contextService">The context service to capture threads contexts.</param>
+		/// <returns>
+		/// A task that completes when the action has run, or that takes the fault or the cancellation of the target task.
+		/// </returns>
+		public static Task ThreadContextualThen(this Task task, Action action, CancellationToken cancellationToken, IContextService contextService)
+		{
+			Check.CheckIsNotNull(task, () => Check.ThrowNull("task"));
+
+			var contexts = TaskFactoryExtensions.GetCloneableThreadedContexts(contextService);
+
+			return task.ContinueWith(
+				t =>
+				{
+					// A faulted or cancelled task is handed back as is, so Unwrap passes its
+					// state on and the action does not run.
+					if (t.Status != TaskStatus.RanToCompletion)
+					{
+						return t;
+					}
+
+					TaskFactoryExtensions.SetCloneableThreadContexts(contextService, contexts);
+					action();
+					return t;
+				},
+				cancellationToken,
+				TaskContinuationOptions.None,
+				TaskScheduler.Default).Unwrap();
+		}
+
+		/// <summary>
 		/// Ignores the exceptions of the task.
 		/// </summary>
 		/// <param name="task">The task.</param>

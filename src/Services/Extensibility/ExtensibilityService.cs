@@ -91,9 +91,9 @@ namespace Ixriren.Framework.Services.Extensibility
 					// The application base is searched first, then each private bin path entry; an
 					// absent private path adds nothing.
 					var directories
-						= (AppDomain.CurrentDomain.SetupInformation.PrivateBinPath ?? "")
-							.Split(';', StringSplitOptions.RemoveEmptyEntries)
-							.Prepend(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
+						= EnumerableExtension.Prepend((AppDomain.CurrentDomain.SetupInformation.PrivateBinPath ?? "")
+							.Split(';', StringSplitOptions.RemoveEmptyEntries),
+							AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
 
 					// The resolver must know every folder before reading assemblies, so base types
 					// and interfaces in sibling assemblies can be resolved later.

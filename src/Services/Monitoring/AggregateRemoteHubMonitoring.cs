@@ -195,7 +195,7 @@ namespace Ixriren.Framework.Services.Monitoring
         }
 
         [ConfigurationProperty("remoteHubs")]
-        [ConfigurationCollection(typeof(ServicesConfigurationCollection), AddItemName = "add", ClearItemsName = "clear", RemoveItemName = "remove")]
+        [ConfigurationCollection(typeof(RemoteHubsConfigurationCollection), AddItemName = "add", ClearItemsName = "clear", RemoveItemName = "remove")]
         public RemoteHubsConfigurationCollection RemoteHubs
         {
             get { return (RemoteHubsConfigurationCollection)this["remoteHubs"]; }

@@ -9,7 +9,7 @@ namespace Ixriren.Framework.Services.Monitoring
 	/// add monitoring functionality to an element.
 	/// </summary>
 	public abstract class MonitorableElement
-		: Ixriren.Framework.Services.IMonitorable, Ixriren.Framework.Diagnostics.IHealthMonitorable
+		: Ixriren.Framework.Services.IMonitorable, Ixriren.Framework.Services.Monitoring.IHealthMonitorable
 	{
 		#region Sealed internal types
 
@@ -32,7 +32,7 @@ namespace Ixriren.Framework.Services.Monitoring
 
 		#region IMonitorable Implementation
 
-		Ixriren.Framework.Diagnostics.IFeatureHealth Ixriren.Framework.Diagnostics.IHealthMonitorable.Health
+		Ixriren.Framework.Services.Monitoring.IFeatureHealth Ixriren.Framework.Services.Monitoring.IHealthMonitorable.Health
 		{
 			get
 			{
@@ -99,13 +99,13 @@ namespace Ixriren.Framework.Services.Monitoring
 		/// <summary>
 		/// Indicates the health status of the element.
 		/// </summary>
-		protected virtual Ixriren.Framework.Diagnostics.IFeatureHealth Health
+		protected virtual Ixriren.Framework.Services.Monitoring.IFeatureHealth Health
 		{
 			get
 			{
 				// By default an element reports Success under its own type name. Derived classes
 				// override this to report a real state.
-				return new Ixriren.Framework.Diagnostics.FeatureHealth(GetType().Name, string.Empty, Diagnostics.FeatureHealthStatus.Success);
+				return new Ixriren.Framework.Services.Monitoring.FeatureHealth(GetType().Name, string.Empty, Ixriren.Framework.Services.Monitoring.FeatureHealthStatus.Success);
 			}
 		}
 
@@ -293,7 +293,7 @@ namespace Ixriren.Framework.Services.Monitoring
 				}
 				catch (Exception e)
 				{
-					throw Monitoring.MonitoringException.Create_GetAttributeValueError(GetType(), attributeName, e);
+					throw Monitoring.MonitoringException.Create_GetAttributeValueError(attributeName, GetType(), e);
 				}
 			}
 			else

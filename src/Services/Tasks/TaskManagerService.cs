@@ -53,13 +53,13 @@ namespace Ixriren.Framework.Services.Tasks
 		{
 			// Contexts are captured once, when the timer is created, and every tick then restores
 			// that same snapshot, not the live context.
-			var threadedContexts = CurrentHub.GetService<IContextService>().GetCloneableThreadedContexts();
+			var threadedContexts = TaskFactoryExtensions.GetCloneableThreadedContexts(CurrentHub.GetService<IContextService>());
 			return new Timer(
 				x =>
 				{
 					// Timer callbacks run on pool threads with no context, so the snapshot is set
 					// before the action runs on each tick.
-					CurrentHub.GetService<IContextService>().SetCloneableThreadContexts(threadedContexts);
+					TaskFactoryExtensions.SetCloneableThreadContexts(CurrentHub.GetService<IContextService>(), threadedContexts);
 					action((T)x);
 					return;
 				},

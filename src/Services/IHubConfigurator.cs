@@ -1,0 +1,10 @@
+namespace Ixriren.Framework.Services
+{
+    /// <summary>
+    /// Configure un hub (enregistrement de services).
+    /// </summary>
+    public interface IHubConfigurator
+    {
+        void Configure(IHub hub);
+    }
+}
