@@ -353,7 +353,7 @@ namespace Ixriren.Framework {
     
         
         /// <summary>
-        ///   Looks up a localized string similar to an option given twice.
+        ///   Looks up a localized string similar to CBP50141;"L&apos;option {0} est présente plusieurs fois dans la ligne de commande.";"Ne spécifiez chaque option qu&apos;une seule fois.".
         /// </summary>
         internal static string COMMANDLINE_DUPLICATE_OPTION {
             get {
@@ -362,7 +362,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to a command line error.
+        ///   Looks up a localized string similar to CBP50140;"Ligne de commande incorrecte.";"Vérifiez la syntaxe de la ligne de commande.".
         /// </summary>
         internal static string COMMANDLINE_GENERAL {
             get {
@@ -371,7 +371,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to an unknown option.
+        ///   Looks up a localized string similar to CBP50144;"L&apos;option {0} n&apos;est pas reconnue.";"Consultez l&apos;aide pour la liste des options disponibles.".
         /// </summary>
         internal static string COMMANDLINE_INVALID_OPTION {
             get {
@@ -380,7 +380,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to an invalid parameter.
+        ///   Looks up a localized string similar to CBP50146;"Le paramètre n° {0} est invalide.";"Vérifiez la valeur du paramètre.".
         /// </summary>
         internal static string COMMANDLINE_INVALID_PARAMETER {
             get {
@@ -389,7 +389,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to an invalid option value.
+        ///   Looks up a localized string similar to CBP50145;"La valeur &apos;{1}&apos; est invalide pour l&apos;option {0}.";"Vérifiez la valeur de l&apos;option.".
         /// </summary>
         internal static string COMMANDLINE_INVALID_VALUE {
             get {
@@ -398,7 +398,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to a missing required option or parameter.
+        ///   Looks up a localized string similar to CBP50148;"Options ou paramètres obligatoires manquants : {0}.";"Spécifiez toutes les options et tous les paramètres obligatoires.".
         /// </summary>
         internal static string COMMANDLINE_MISSING_OPTION_OR_PARAMETER {
             get {
@@ -407,7 +407,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to an option without its value.
+        ///   Looks up a localized string similar to CBP50143;"L&apos;option {0} nécessite une valeur.";"Spécifiez une valeur pour cette option.".
         /// </summary>
         internal static string COMMANDLINE_MISSING_VALUE {
             get {
@@ -416,7 +416,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to an option that takes one value given several times.
+        ///   Looks up a localized string similar to CBP50142;"L&apos;option {0} est spécifiée plusieurs fois.";"Ne spécifiez cette option qu&apos;une seule fois.".
         /// </summary>
         internal static string COMMANDLINE_MULTIPLE_OPTION {
             get {
@@ -425,7 +425,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to a parameter beyond the expected ones.
+        ///   Looks up a localized string similar to CBP50147;"Le paramètre n° {0} n&apos;est pas attendu.";"Consultez l&apos;aide pour la liste des paramètres attendus.".
         /// </summary>
         internal static string COMMANDLINE_UNKNOWN_PARAMETER {
             get {

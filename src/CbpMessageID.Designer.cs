@@ -541,7 +541,7 @@ namespace Ixriren.Framework {
     
         
         /// <summary>
-        ///   Looks up a localized string similar to the code of an error.
+        ///   Looks up a localized string similar to Code : {0}.
         /// </summary>
         public static string ConsoleMessageCode {
             get {
@@ -550,7 +550,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to the message of an error.
+        ///   Looks up a localized string similar to Exception : {0}.
         /// </summary>
         public static string ConsoleMessageException {
             get {
@@ -559,7 +559,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to the action that failed.
+        ///   Looks up a localized string similar to Action : {0}.
         /// </summary>
         public static string ConsoleMessageExceptionAction {
             get {
@@ -568,7 +568,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to the call stack header.
+        ///   Looks up a localized string similar to Pile des exceptions :.
         /// </summary>
         public static string ConsoleMessageExceptionStack {
             get {
@@ -577,7 +577,7 @@ namespace Ixriren.Framework {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to what to do about an error.
+        ///   Looks up a localized string similar to À faire : {0}.
         /// </summary>
         public static string ConsoleMessageExceptionToDo {
             get {
