@@ -395,7 +395,7 @@ namespace Ixriren.Framework.Services
 
             IEnumerable<string> subcontracts = attFactory == null ? Enumerable.Empty<string>() : attFactory.Subcontracts.Select(c => c.AssemblyQualifiedName);
 
-            RegisterService(new ApplicationServiceDescription(serviceName, factoryType.AssemblyQualifiedName, false, ServiceHostingMode.Singleton, this, subcontracts));
+            RegisterService((IApplicationServiceDescription)new ApplicationServiceDescription(serviceName, factoryType.AssemblyQualifiedName, false, ServiceHostingMode.Singleton, this, subcontracts));
         }
 
         [DebuggerStepThrough, DebuggerNonUserCode, SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0")]
