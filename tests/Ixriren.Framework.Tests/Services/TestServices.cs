@@ -24,7 +24,7 @@ namespace Ixriren.Framework.Tests.Services
         }
     }
 
-    [ServiceFactory(typeof(IGreetingService), true, typeof(IDisposable))]
+    [ServiceFactory(typeof(IGreetingService), true, typeof(IMonitorable))]
     public class GreetingServiceFactory : BaseServiceFactory<IGreetingService>
     {
         public GreetingServiceFactory()
