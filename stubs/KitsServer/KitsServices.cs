@@ -94,12 +94,13 @@ namespace Ixriren.KitsServer {
 
         static void WriteKitDescription(XmlWriter writer, ProductDescription[] products) {
             writer.WriteStartElement("GetKitDescriptionResponse", SERVICE_NAMESPACE);
-            var serializer = new DataContractSerializer(typeof(ProductDescription[]), "GetKitDescriptionResult", SERVICE_NAMESPACE);
-            serializer.WriteStartObject(writer, products);
+            writer.WriteStartElement("GetKitDescriptionResult", SERVICE_NAMESPACE);
             writer.WriteAttributeString("xmlns", "a", null, KITS_NAMESPACE);
             writer.WriteAttributeString("xmlns", "i", null, INSTANCE_NAMESPACE);
-            serializer.WriteObjectContent(writer, products);
-            serializer.WriteEndObject(writer);
+            var serializer = new DataContractSerializer(typeof(ProductDescription));
+            foreach(var product in products)
+                serializer.WriteObject(writer, product);
+            writer.WriteEndElement();
             writer.WriteEndElement();
         }
 
