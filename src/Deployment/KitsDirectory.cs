@@ -26,7 +26,7 @@ namespace Ixriren.Framework.Deployment {
 
         /// <summary>
         /// Files that do not read as a kit are skipped quietly; when several files share a
-        /// ProductId, one is kept by WithoutDuplicates.
+        /// ProductId, WithoutDuplicates leaves them all out.
         /// </summary>
         public IEnumerable<IKit> PublishedKits => AllXmlFileNamesWithConfiguration.Select(f => {
                     IKit kit;
