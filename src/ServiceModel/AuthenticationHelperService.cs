@@ -61,7 +61,7 @@ namespace Ixriren.Framework.ServiceModel
             T result = default(T);
             // The function's result is captured by the closure so the retry logic can be shared
             // with the Action overload.
-            HandleAuthentication(() => result = wcfFunction());
+            HandleAuthentication(() => { result = wcfFunction(); });
             return result;
         }
 

@@ -183,7 +183,7 @@ namespace Ixriren.Framework.ServiceModel
                 monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_URI, channelInfo.Key), typeof(Uri));
                 monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_CREDENTIALS, channelInfo.Key), typeof(string));
                 monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_CATEGORY, channelInfo.Key), typeof(string));
-                monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_HITS, channelInfo.Key), typeof(int));
+                monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_HITS, channelInfo.Key), typeof(long));
             }
         }
 
@@ -205,10 +205,9 @@ namespace Ixriren.Framework.ServiceModel
                 monitorableFunc.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_URI, currentKey), () => currentChannelInfo.Uri);
                 monitorableFunc.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_CREDENTIALS, currentKey), () =>
                 {
-                    // With no context, or Windows authentication without an explicit credential,
-                    // the channel runs as the process identity, so that account name is shown.
-                    var isWindows = currentChannelInfo.CredentialsContext == null || (currentChannelInfo.CredentialsContext.AuthenticationType == AuthenticationType.Windows
-                                            && currentChannelInfo.CredentialsContext.ClientCredential == null);
+                    // With no context, or no explicit credential, the channel runs as the process
+                    // identity, so that account name is shown.
+                    var isWindows = currentChannelInfo.CredentialsContext == null || currentChannelInfo.CredentialsContext.ClientCredential == null;
                     return string.Format(CultureInfo.CurrentCulture, "{0} : {1}", currentChannelInfo.CredentialsContext?.AuthenticationType, isWindows
                                                             ? WindowsIdentity.GetCurrent().Name
                                                             : string.Format(CultureInfo.CurrentCulture, @"{0}\{1}", currentChannelInfo.CredentialsContext.ClientCredential.Domain, currentChannelInfo.CredentialsContext.ClientCredential.UserName));

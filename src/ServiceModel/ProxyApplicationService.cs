@@ -124,16 +124,17 @@ namespace Ixriren.Framework.ServiceModel
         /// <returns>Dedicated channel</returns>
         protected DedicatedChannel GetDedicatedChannel(string channelId)
         {
-            // Opens or caches the channel under channelId before the handle is returned. A null or
-            // empty channelId falls through to the shared rotation.
-            GetChannel(channelId);
-
-            return new DedicatedChannel(ChannelProviderService,
+            // Opens or caches the channel under the handle's category before the handle is
+            // returned.
+            var dedicatedChannel = new DedicatedChannel(ChannelProviderService,
                                         ServicePath,
                                         string.Format(CultureInfo.InvariantCulture,
                                                       DEDICATED_CHANNEL,
                                                       ServicePath.ToString(),
                                                       channelId));
+            GetChannel(dedicatedChannel.CacheCategory);
+
+            return dedicatedChannel;
         }
 
         /// <summary>
@@ -165,8 +166,8 @@ namespace Ixriren.Framework.ServiceModel
             // Each slot number is in the range 1 to ChannelsCount.
             if (ChannelsCount > 1)
             {
-                Interlocked.Increment(ref _channelIndex);
-                cacheCategory = string.Format(CultureInfo.InvariantCulture, CHANNEL, _channelIndex % ChannelsCount + 1, ServicePath.ToString());
+                var channelIndex = (uint)Interlocked.Increment(ref _channelIndex);
+                cacheCategory = string.Format(CultureInfo.InvariantCulture, CHANNEL, channelIndex % ChannelsCount + 1, ServicePath.ToString());
                 return ChannelProviderService.GetChannel<TChannel, TClientChannel>(ServicePath, cacheCategory);
             }
 

@@ -17,7 +17,7 @@ namespace Ixriren.Framework.ServiceModel
 
         public override string ToString()
         {
-            string login = (AuthenticationType == null || AuthenticationType != Ixriren.Framework.ServiceModel.AuthenticationType.Windows || ClientCredential != null) ? string.Format(CultureInfo.CurrentCulture, DOMAIN_LOGIN, ClientCredential.Domain, ClientCredential.UserName) : WindowsIdentity.GetCurrent().Name;
+            string login = (ClientCredential != null) ? string.Format(CultureInfo.CurrentCulture, DOMAIN_LOGIN, ClientCredential.Domain, ClientCredential.UserName) : WindowsIdentity.GetCurrent().Name;
             // A missing authentication type is shown as "?" rather than left empty.
             string authenticationTypeString = (AuthenticationType == null) ? UNKNOWN : AuthenticationType.ToString();
 

@@ -63,9 +63,12 @@ namespace Ixriren.Framework.ServiceModel.Description
                 if (reply.Version == MessageVersion.None)
                 {
                     var responseProperty = reply.Properties[HttpResponseMessageProperty.Name] as HttpResponseMessageProperty;
+                    var header = responseProperty.Headers[Constants.IxrirenHttpHeaderPrefix + Constants.BenchmarkHeader];
                     // Parsed with the invariant culture, to match the service's invariant
-                    // formatting: "125" gives 125.0.
-                    time = double.Parse(responseProperty.Headers[Constants.IxrirenHttpHeaderPrefix + Constants.BenchmarkHeader], CultureInfo.InvariantCulture);
+                    // formatting: "125" gives 125.0. A reply without the header gives a null time,
+                    // as on the SOAP path.
+                    if (header != null)
+                        time = double.Parse(header, CultureInfo.InvariantCulture);
                 }
                 else
                 {

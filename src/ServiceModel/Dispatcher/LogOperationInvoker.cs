@@ -28,9 +28,10 @@ namespace Ixriren.Framework.ServiceModel.Dispatcher
         {
             get
             {
-                // Looked up on first use from the current host hub rather than at construction.
+                // Looked up on first use from the current host hub rather than at construction:
+                // the hub of a HubServiceHost, else the default WCF host hub.
                 if (_logSource == null)
-                    _logSource = ((Ixriren.Framework.Services.IApplicationServiceHost)HubServiceHost<Ixriren.Framework.Services.Configurator.WcfHostConfigurator>.CurrentServiceHostHub).GetService<Ixriren.Framework.Services.Log.ILogService>().GetLogSource(ServiceModelLogSourceReference.Instance.SourceCode);
+                    _logSource = ((Ixriren.Framework.Services.IApplicationServiceHost)((OperationContext.Current.Host as IHubServiceHost)?.CurrentHub ?? HubServiceHost<Ixriren.Framework.Services.Configurator.WcfHostConfigurator>.CurrentServiceHostHub)).GetService<Ixriren.Framework.Services.Log.ILogService>().GetLogSource(ServiceModelLogSourceReference.Instance.SourceCode);
                 return _logSource;
             }
         }
