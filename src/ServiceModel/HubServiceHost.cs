@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using Ixriren.Framework.Services;
 using Ixriren.Framework.Services.Configurator;
 
@@ -77,6 +79,17 @@ namespace Ixriren.Framework.ServiceModel
             //On initialise le Hub courant
             CreateHub();
             base.OnOpen(timeout);
+        }
+
+        /// <summary>
+        /// Adds the service class's behavior attributes (e.g. those of <see cref="CbpWcfService"/>)
+        /// missing from the description: Mono's WCF leaves them out, Windows' already has them.
+        /// </summary>
+        protected override void OnOpening()
+        {
+            foreach (var behavior in Description.ServiceType.GetCustomAttributes(true).OfType<IServiceBehavior>().Where(b => !Description.Behaviors.Contains(b.GetType())))
+                Description.Behaviors.Add(behavior);
+            base.OnOpening();
         }
 
         ///<inheritdoc/>
