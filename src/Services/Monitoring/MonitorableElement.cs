@@ -293,7 +293,7 @@ namespace Ixriren.Framework.Services.Monitoring
 				}
 				catch (Exception e)
 				{
-					throw Monitoring.MonitoringException.Create_GetAttributeValueError(attributeName, GetType(), e);
+					throw Monitoring.MonitoringException.Create_GetAttributeValueError(GetType(), attributeName, e);
 				}
 			}
 			else
