@@ -86,6 +86,26 @@ namespace Ixriren.Framework.Tests.Services
         }
 
         [Fact]
+        public void TimerCallbacksRunWithTheContextsOfTheTimerCreator()
+        {
+            _contexts.SetContext<IUserContext>(new UserContext { User = "eve" });
+            var seen = new TaskCompletionSource<string>();
+
+            using (_hub.GetService<ITaskManagerService>().TimerContextualStartNew<string>(
+                state =>
+                {
+                    try { seen.TrySetResult(state + _contexts.GetContext<IUserContext>().User); }
+                    catch (Exception e) { seen.TrySetException(e); }
+                },
+                "tick:", 0, Timeout.Infinite))
+            {
+                Assert.True(seen.Task.Wait(5000));
+            }
+
+            Assert.Equal("tick:eve", seen.Task.Result);
+        }
+
+        [Fact]
         public void ThreadedContextsStayOnTheirThreadAndSharedOnesDoNot()
         {
             _contexts.SetContext<IUserContext>(new UserContext { User = "bob" });
