@@ -159,6 +159,24 @@ namespace Ixriren.Framework.Deployment.ExceptionResources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The setup failed with the following error: {0}.
+        /// </summary>
+        internal static string SetupFailed_Cause {
+            get {
+                return ResourceManager.GetString("SetupFailed_Cause", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please check the installation log and contact the administrator if the problem persists..
+        /// </summary>
+        internal static string SetupFailed_ToDo {
+            get {
+                return ResourceManager.GetString("SetupFailed_ToDo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The specified product doesn&apos;t exists on the server..
         /// </summary>
         internal static string UnknownProductId_Cause {

@@ -36,7 +36,7 @@ namespace Ixriren.Framework.Deployment.WindowsInstaller
             return Microsoft.Deployment.WindowsInstaller.ProductInstallation.GetRelatedProducts(upgradeCode.ToString("B"))
                 .Where(p => p.IsInstalled && p.ProductVersion != null)
                 .Select(p => p.ProductVersion)
-                .OrderBy(v => v)
+                .OrderByDescending(v => v)
                 .FirstOrDefault();
         }
     }
