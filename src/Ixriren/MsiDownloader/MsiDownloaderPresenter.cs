@@ -185,12 +185,12 @@ namespace Ixriren.MsiDownloader
             var contextService = currentHub.GetService<IContextService>();
             // The server and credentials contexts must be set before the kits service is used
             // below, because the options query already calls the server.
-            contextService.SetContext(new ServerContext { Location = _options.KitsServicesUri });
+            contextService.SetContext<IServerContext>(new ServerContext { Location = _options.KitsServicesUri });
             // An explicit login gives a network credential; otherwise the current Windows identity
             // is used.
             if (!String.IsNullOrEmpty(_options.Login))
             {
-                contextService.SetContext(
+                contextService.SetContext<ICredentialsContext>(
                     new CredentialsContext
                     {
                         ClientCredential = new NetworkCredential(_options.Login, _options.Password, _options.Domain)
@@ -198,7 +198,7 @@ namespace Ixriren.MsiDownloader
             }
             else
             {
-                contextService.SetContext(
+                contextService.SetContext<ICredentialsContext>(
                     new CredentialsContext { AuthenticationType = AuthenticationType.Windows, ClientCredential = null });
             }
 
@@ -328,7 +328,7 @@ namespace Ixriren.MsiDownloader
                     if (string.IsNullOrWhiteSpace(productDescription.MsiFileName))
                     {
                         DownloaderTraceSource.Trace(
-                            TraceEventType.Verbose, productDescription.MsiFileName + " is missing");
+                            TraceEventType.Verbose, productDescription.ProductId + " is missing");
                         throw new DependencyException("a dependency is missing");
                     }
 
@@ -661,9 +661,9 @@ namespace Ixriren.MsiDownloader
         /// <param name="uri">The URI.</param>
         private static string ExtractApp(Uri uri)
         {
-            // Drops the first segment ("/") and the last one (the service file), joins the rest
-            // and unescapes it; a URI with fewer than three segments yields an empty string.
-            return Uri.UnescapeDataString(string.Join("/", uri.Segments.Skip(1).Take(uri.Segments.Count() - 2)));
+            // Drops the service file, if any, and the slashes around the folder path, and
+            // unescapes it; a URI of the server root yields an empty string.
+            return Uri.UnescapeDataString(new Uri(uri, ".").AbsolutePath.Trim('/'));
         }
 
         /// <summary>
