@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using Ixriren.Framework.ServiceModel;
+using Ixriren.Framework.ServiceModel.Description;
+using Xunit;
+
+namespace Ixriren.Framework.Tests.ServiceModel
+{
+    /// <summary>
+    /// L10: a hub's service hosted by HubServiceHost on 127.0.0.1, over BasicHttpBinding (SOAP) or
+    /// WebHttpBinding (REST; Mono shares the contract between endpoints, so one binding per host).
+    /// </summary>
+    public class HostingTests : IDisposable
+    {
+        private readonly Uri _address = Loopback.NewAddress("Calculator.svc");
+        private ServiceHost _host;
+
+        private ServiceHost Host(bool rest = false)
+        {
+            _host = new HubServiceHost<WcfTestHubConfigurator>(typeof(CalculatorService), new[] { _address });
+            if (rest)
+                _host.AddServiceEndpoint(typeof(ICalculator), new WebHttpBinding(), string.Empty).Behaviors.Add(new WebHttpBehavior());
+            else
+                _host.AddServiceEndpoint(typeof(ICalculator), new BasicHttpBinding(), string.Empty);
+            return _host;
+        }
+
+        public void Dispose()
+        {
+            if (_host.State == CommunicationState.Opened)
+                _host.Close(TimeSpan.FromSeconds(5));
+            else
+                _host.Abort();
+        }
+
+        private BasicClientBase<ICalculatorClient> Client(bool rest = false)
+        {
+            if (!rest)
+                return new BasicClientBase<ICalculatorClient>(new BasicHttpBinding { SendTimeout = TimeSpan.FromSeconds(10) }, new EndpointAddress(_address));
+
+            var client = new BasicClientBase<ICalculatorClient>(new WebHttpBinding { SendTimeout = TimeSpan.FromSeconds(10) }, new EndpointAddress(_address));
+            client.Endpoint.Behaviors.Add(new WebHttpBehavior());
+            return client;
+        }
+
+        [Fact]
+        public void ACallReachesTheHubServiceAndIsLoggedUnderItsTrackingId()
+        {
+            Host().Open();
+            var client = Client();
+
+            Assert.Equal(5, client.Instance.Add(2, 3));
+
+            Assert.NotNull(CalculatorService.LastOperation);
+            Assert.Contains(OperationRecordingListener.LinesOf(CalculatorService.LastOperation), l => l.Contains("Calculator.svc - Add"));
+            client.Close();
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AContextSetOnTheClientReachesHubOperationContext(bool rest)
+        {
+            Host(rest).Open();
+            var client = Client(rest);
+            client.SetContext<ICalculatorClient, CallerContext>(new CallerContext { Name = "Ann" });
+
+            Assert.Equal("Ixriren.Framework.ServiceModel: Ann", client.Instance.Caller());
+            client.Close();
+        }
+
+        public static IEnumerable<object[]> Faults()
+        {
+            yield return new object[] { "other", false, typeof(FaultException), "InternalError", ServiceModelMessageConstants.InternalError, null };
+            yield return new object[] { "business", false, typeof(FaultException), "SEC00002", ServiceModelSecurityExceptionConstants.AccessDenied_Cause, null };
+            yield return new object[] { "other", true, typeof(FaultException<LoggedExceptionDetail>), "InternalError", "disk full", null };
+            yield return new object[] { "framework", true, typeof(FaultException<CbpExceptionDetail>), "InternalError", ServiceModelExceptionConstants.NullHub_Cause, "CBP52602" };
+        }
+
+        [Theory]
+        [MemberData(nameof(Faults))]
+        public void AnExceptionComesBackAsTheFrameworksFault(string kind, bool details, Type faultType, string code, string reason, string errorId)
+        {
+            Host().Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = details;
+            _host.Open();
+            var client = Client();
+            client.ApplyFaultBehavior();
+
+            var fault = Assert.ThrowsAny<FaultException>(() => client.Instance.Fail(kind));
+
+            Assert.Equal(faultType, fault.GetType());
+            Assert.Equal(code, fault.Code.Name);
+            Assert.Equal(Ixriren.Framework.ServiceModel.Constants.FaultNamespace, fault.Code.Namespace);
+            Assert.Equal(reason, fault.Message);
+            Assert.Equal(errorId, (fault as FaultException<CbpExceptionDetail>)?.Detail.Id);
+        }
+
+        [Fact]
+        public void TheBenchmarkBehaviorsTimeTheNextOperationOnly()
+        {
+            Host().Description.Behaviors.Add(new OperationBenchmarkServiceBehavior());
+            _host.Open();
+            var client = Client();
+            var timings = new List<KeyValuePair<string, double?>>();
+            client.BenchmarkNextOperation("first", (id, time) => timings.Add(new KeyValuePair<string, double?>(id, time)));
+
+            client.Instance.Add(1, 2);
+            client.Instance.Add(3, 4);
+
+            var timing = Assert.Single(timings);
+            Assert.Equal("first", timing.Key);
+            Assert.True(timing.Value >= 0);
+            client.Close();
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AServiceWithoutTheBenchmarkBehaviorGivesANullTime(bool rest)
+        {
+            Host(rest).Open();
+            var client = Client(rest);
+            var timings = new List<double?>();
+            client.BenchmarkNextOperation("untimed", (id, time) => timings.Add(time));
+
+            Assert.Equal(3, client.Instance.Add(1, 2));
+
+            Assert.Equal(new double?[] { null }, timings);
+            client.Close();
+        }
+
+        [Fact]
+        public void OutsideAHubServiceHostThereIsNoHubOperationContext()
+        {
+            _host = new ServiceHost(typeof(CalculatorService), _address);
+            _host.AddServiceEndpoint(typeof(ICalculator), new BasicHttpBinding(), string.Empty);
+            _host.Description.Behaviors.Add(new ExceptionServiceBehaviorAttribute());
+            _host.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
+            _host.Open();
+
+            var fault = Assert.Throws<FaultException<CbpExceptionDetail>>(() => Client().Instance.Caller());
+
+            Assert.Equal(ServiceModelExceptionConstants.InvalidHost_Id, fault.Detail.Id);
+        }
+    }
+}
