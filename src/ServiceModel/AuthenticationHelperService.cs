@@ -69,9 +69,10 @@ namespace Ixriren.Framework.ServiceModel
         {
             Check.CheckIsNotNull(wcfAction, () => Check.ThrowNull("wcfAction"));
 
-            // Only these four WCF exception types are examined; any other exception propagates
+            // Only these four WCF exception types are examined, and the WebException that Mono's
+            // WCF throws unwrapped for an HTTP 401/403/407; any other exception propagates
             // unchanged.
-            ExceptionHelper.TryCatch<EndpointNotFoundException, MessageSecurityException, SecurityAccessDeniedException, SecurityNegotiationException>(wcfAction.Invoke, exception =>
+            ExceptionHelper.TryCatch<EndpointNotFoundException, MessageSecurityException, SecurityAccessDeniedException, SecurityNegotiationException, WebException>(wcfAction.Invoke, exception =>
             {
                 string realm = null;
                 AuthenticationType? serverAuthenticationType = null;
@@ -184,9 +185,9 @@ namespace Ixriren.Framework.ServiceModel
             realm = null;
             serverUri = null;
 
-            // HTTP status details are only available when the inner exception is a WebException
-            // carrying an HttpWebResponse.
-            WebException webException = exception.InnerException as WebException;
+            // HTTP status details are only available when the inner exception (under Mono, the
+            // exception itself) is a WebException carrying an HttpWebResponse.
+            WebException webException = exception.InnerException as WebException ?? exception as WebException;
             if (webException != null)
             {
                 HttpWebResponse webResponse = webException.Response as HttpWebResponse;

@@ -95,6 +95,8 @@ namespace Ixriren.Framework.ServiceModel
             // Resolved here, so GetChannel and ReleaseChannel must not be called before the
             // service has started.
             _contextService = CurrentHub.GetService<IContextService>();
+            // The log source is looked up now: OnStop logs, and a stopping hub refuses lookups.
+            _ = Log;
         }
 
         protected override void OnStop()
