@@ -68,16 +68,25 @@ namespace Ixriren.Framework.Tests.ServiceModel
     /// </summary>
     public class TestCredentialsUpdater : ICredentialsUpdaterService
     {
-        public static NetworkCredential Credential;
-        public static readonly List<string> Calls = new List<string>();
+        private readonly IContextService _contexts;
+
+        public TestCredentialsUpdater(IContextService contexts, NetworkCredential credential)
+        {
+            _contexts = contexts;
+            Credential = credential;
+            Calls = new List<string>();
+        }
+
+        public NetworkCredential Credential { get; private set; }
+
+        public List<string> Calls { get; private set; }
 
         public bool UpdateCredentials(Uri resourceUri)
         {
             Calls.Add("update " + resourceUri);
             if (Credential == null)
                 return false;
-            var contexts = HubFactory.Hubs.First(h => h.ServiceExists<ICredentialsUpdaterService>()).GetService<IContextService>();
-            contexts.SetContext<ICredentialsContext>(new CredentialsContext { ClientCredential = Credential });
+            _contexts.SetContext<ICredentialsContext>(new CredentialsContext { ClientCredential = Credential });
             return true;
         }
 
@@ -216,8 +225,6 @@ namespace Ixriren.Framework.Tests.ServiceModel
             _hub.RegisterService<ICalculatorProxy, CalculatorProxyFactory>();
             _contexts = _hub.GetService<IContextService>();
             _contexts.SetContext<IServerContext>(new TestServerContext { Location = server });
-            TestCredentialsUpdater.Credential = null;
-            TestCredentialsUpdater.Calls.Clear();
         }
 
         public void Dispose()
@@ -311,7 +318,8 @@ namespace Ixriren.Framework.Tests.ServiceModel
         [Fact]
         public void AfterA401TheCallIsRetriedWithTheSchemeTheServerAsksFor()
         {
-            _hub.RegisterService<ICredentialsUpdaterService>(new TestCredentialsUpdater());
+            var updater = new TestCredentialsUpdater(_contexts, null);
+            _hub.RegisterService<ICredentialsUpdaterService>(updater);
             BehindTheGate(new CredentialsContext { ClientCredential = new NetworkCredential("ann", "secret", "CORP") });
 
             Assert.Equal(42, AddThroughTheHelper());
@@ -319,19 +327,19 @@ namespace Ixriren.Framework.Tests.ServiceModel
             var credentials = _contexts.GetContext<ICredentialsContext>();
             Assert.Equal(AuthenticationType.Basic, credentials.AuthenticationType);
             Assert.Equal("Tests", credentials.Realm);
-            Assert.Equal(new[] { "updated " + _gate.Address }, TestCredentialsUpdater.Calls);
+            Assert.Equal(new[] { "updated " + _gate.Address }, updater.Calls);
         }
 
         [Fact]
         public void AfterA401TheCredentialsUpdaterIsAskedForCredentials()
         {
-            _hub.RegisterService<ICredentialsUpdaterService>(new TestCredentialsUpdater());
-            TestCredentialsUpdater.Credential = new NetworkCredential("ann", "secret", "CORP");
+            var updater = new TestCredentialsUpdater(_contexts, new NetworkCredential("ann", "secret", "CORP"));
+            _hub.RegisterService<ICredentialsUpdaterService>(updater);
             BehindTheGate(null);
 
             Assert.Equal(42, AddThroughTheHelper());
 
-            Assert.Equal("update " + _gate.Address, TestCredentialsUpdater.Calls[0]);
+            Assert.Equal("update " + _gate.Address, updater.Calls[0]);
         }
 
         [Theory]
