@@ -16,7 +16,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Ixriren.StandIns
 {
-    internal sealed class LongPollingServer : IDisposable
+    internal sealed class LongPollingServer
     {
         /// <summary>
         /// How long a poll is held when there is nothing to send.
@@ -73,11 +73,6 @@ namespace Ixriren.StandIns
                 {
                 }
             }
-        }
-
-        public void Dispose()
-        {
-            _listener.Close();
         }
 
         private void Listen()

@@ -45,15 +45,14 @@ namespace Ixriren.StandIns
             LongPollingServer server = null;
             var service = new InstallerService(stepDelay, (hub, method, arguments) => server.Broadcast(hub, method, arguments));
             string prefix = string.Format(CultureInfo.InvariantCulture, MsiInstallerConstants.ServiceAddressFormat, host, port) + "signalr/";
-            using (server = new LongPollingServer(prefix, service.Dispatch))
-            {
-                server.Start();
-                File.WriteAllText("IxrirenMsiInstallerService.pid", Process.GetCurrentProcess().Id.ToString(CultureInfo.InvariantCulture));
-                Console.WriteLine("Listening on " + prefix);
-                UnixSignal.WaitAny(new[] { new UnixSignal(Signum.SIGTERM), new UnixSignal(Signum.SIGINT) });
-                server.Broadcast(MsiInstallerConstants.SystemHubName, "Shutdown");
-                server.WaitForDisconnection(MsiInstallerConstants.SystemHubName, TimeSpan.FromSeconds(5));
-            }
+            server = new LongPollingServer(prefix, service.Dispatch);
+            server.Start();
+            File.WriteAllText("IxrirenMsiInstallerService.pid", Process.GetCurrentProcess().Id.ToString(CultureInfo.InvariantCulture));
+            Console.WriteLine("Listening on " + prefix);
+            UnixSignal.WaitAny(new[] { new UnixSignal(Signum.SIGTERM), new UnixSignal(Signum.SIGINT) });
+            server.Broadcast(MsiInstallerConstants.SystemHubName, "Shutdown");
+            server.WaitForDisconnection(MsiInstallerConstants.SystemHubName, TimeSpan.FromSeconds(5));
+            // The process exit ends the listener and the requests it holds.
             return 0;
         }
     }
