@@ -22,6 +22,7 @@ namespace Ixriren.MsiDownloader.Tests
     /// P1: the program's start through its own test hooks (command line, or settings decoded from
     /// a renamed exe, usage box on bad input), and the option rules it rests on.
     /// </summary>
+    [Collection(BravaRixCollection.NAME)]
     public sealed class ProgramTests : IDisposable
     {
         private const string HUB_NAME = "Ixriren.MsiDownloader";
