@@ -8,6 +8,7 @@ namespace Ixriren.MsiDownloader.Installer
     {
         private IMsiDownloaderProgression _progression;
         private bool _installationCompleted;
+        private Exception _installationError;
 
         public InstallerProgression(IMsiDownloaderProgression progression)
         {
@@ -15,6 +16,8 @@ namespace Ixriren.MsiDownloader.Installer
         }
 
         public bool InstallationCompleted { get { return _installationCompleted; } }
+
+        public Exception InstallationError { get { return _installationError; } }
 
         public void WorkerInitializing()
         {
@@ -39,7 +42,7 @@ namespace Ixriren.MsiDownloader.Installer
         {
             Check.CheckIsNotNull(exception, () => Check.ThrowNull("exception"));
 
-            _progression.ReportError(exception);
+            _installationError = exception;
         }
 
         public void MsiBeginInstall(string msiProductName)

@@ -182,11 +182,13 @@ namespace Ixriren.MsiDownloader.Installer
             if (supportsInstallationStatus)
             {
                // Services without status support give no error back, so a failed installation
-               // there is only visible through progression.
+               // there is only known through progression (WorkerFailed), thrown below instead.
                Exception lastError = client.InstallationLastError();
                if (lastError != null)
                   throw lastError;
             }
+            else if (_installerProgression.InstallationError != null)
+               throw _installerProgression.InstallationError;
          }
       }
 
