@@ -201,6 +201,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
     /// L9: the WCF client side (channel provider, authentication retry, typed proxies) of a hub,
     /// against the calculator hosted on 127.0.0.1.
     /// </summary>
+    [Collection("WCF")]
     public class ClientTests : IDisposable
     {
         private static readonly Uri CalculatorPath = new Uri("Calculator.svc", UriKind.Relative);

@@ -11,8 +11,10 @@ namespace Ixriren.Framework.Tests.ServiceModel
 {
     /// <summary>
     /// L10: a hub's service hosted by HubServiceHost on 127.0.0.1, over BasicHttpBinding (SOAP) or
-    /// WebHttpBinding (REST; Mono shares the contract between endpoints, so one binding per host).
+    /// WebHttpBinding (REST). The WCF test classes run one at a time (collection "WCF"): Mono's
+    /// WCF takes seconds to warm up.
     /// </summary>
+    [Collection("WCF")]
     public class HostingTests : IDisposable
     {
         private readonly Uri _address = Loopback.NewAddress("Calculator.svc");
@@ -22,7 +24,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
         {
             _host = new HubServiceHost<WcfTestHubConfigurator>(typeof(CalculatorService), new[] { _address });
             if (rest)
-                _host.AddServiceEndpoint(typeof(ICalculator), new WebHttpBinding(), string.Empty).Behaviors.Add(new WebHttpBehavior());
+                _host.AddServiceEndpoint(typeof(IWebCalculator), new WebHttpBinding(), string.Empty).Behaviors.Add(new WebHttpBehavior());
             else
                 _host.AddServiceEndpoint(typeof(ICalculator), new BasicHttpBinding(), string.Empty);
             return _host;
@@ -36,14 +38,35 @@ namespace Ixriren.Framework.Tests.ServiceModel
                 _host.Abort();
         }
 
-        private BasicClientBase<ICalculatorClient> Client(bool rest = false)
+        private BasicClientBase<ICalculatorClient> Client()
         {
-            if (!rest)
-                return new BasicClientBase<ICalculatorClient>(new BasicHttpBinding { SendTimeout = TimeSpan.FromSeconds(10) }, new EndpointAddress(_address));
+            return new BasicClientBase<ICalculatorClient>(new BasicHttpBinding { SendTimeout = TimeSpan.FromSeconds(30) }, new EndpointAddress(_address));
+        }
 
-            var client = new BasicClientBase<ICalculatorClient>(new WebHttpBinding { SendTimeout = TimeSpan.FromSeconds(10) }, new EndpointAddress(_address));
+        private BasicClientBase<IWebCalculator> WebClient()
+        {
+            var client = new BasicClientBase<IWebCalculator>(new WebHttpBinding { SendTimeout = TimeSpan.FromSeconds(30) }, new EndpointAddress(_address));
             client.Endpoint.Behaviors.Add(new WebHttpBehavior());
             return client;
+        }
+
+        private static string CallerWithContext<T>(BasicClientBase<T> client, Func<T, string> caller)
+            where T : class
+        {
+            client.SetContext<T, CallerContext>(new CallerContext { Name = "Ann" });
+            var result = caller(client.Instance);
+            client.Close();
+            return result;
+        }
+
+        private static double?[] TimingsOfAnAdd<T>(BasicClientBase<T> client, Func<T, int> add)
+            where T : class
+        {
+            var timings = new List<double?>();
+            client.BenchmarkNextOperation("untimed", (id, time) => timings.Add(time));
+            Assert.Equal(3, add(client.Instance));
+            client.Close();
+            return timings.ToArray();
         }
 
         [Fact]
@@ -54,8 +77,9 @@ namespace Ixriren.Framework.Tests.ServiceModel
 
             Assert.Equal(5, client.Instance.Add(2, 3));
 
-            Assert.NotNull(CalculatorService.LastOperation);
-            Assert.Contains(OperationRecordingListener.LinesOf(CalculatorService.LastOperation), l => l.Contains("Calculator.svc - Add"));
+            var operation = CalculatorService.Operations["2+3"];
+            Assert.NotNull(operation);
+            Assert.Contains(OperationRecordingListener.LinesOf(operation), l => l.Contains("Calculator.svc - Add"));
             client.Close();
         }
 
@@ -65,11 +89,10 @@ namespace Ixriren.Framework.Tests.ServiceModel
         public void AContextSetOnTheClientReachesHubOperationContext(bool rest)
         {
             Host(rest).Open();
-            var client = Client(rest);
-            client.SetContext<ICalculatorClient, CallerContext>(new CallerContext { Name = "Ann" });
 
-            Assert.Equal("Ixriren.Framework.ServiceModel: Ann", client.Instance.Caller());
-            client.Close();
+            var caller = rest ? CallerWithContext(WebClient(), c => c.Caller()) : CallerWithContext(Client(), c => c.Caller());
+
+            Assert.Equal("Ixriren.Framework.ServiceModel: Ann", caller);
         }
 
         public static IEnumerable<object[]> Faults()
@@ -122,14 +145,10 @@ namespace Ixriren.Framework.Tests.ServiceModel
         public void AServiceWithoutTheBenchmarkBehaviorGivesANullTime(bool rest)
         {
             Host(rest).Open();
-            var client = Client(rest);
-            var timings = new List<double?>();
-            client.BenchmarkNextOperation("untimed", (id, time) => timings.Add(time));
 
-            Assert.Equal(3, client.Instance.Add(1, 2));
+            var timings = rest ? TimingsOfAnAdd(WebClient(), c => c.Add(1, 2)) : TimingsOfAnAdd(Client(), c => c.Add(1, 2));
 
             Assert.Equal(new double?[] { null }, timings);
-            client.Close();
         }
 
         [Fact]

@@ -23,6 +23,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
     /// <summary>
     /// L8: a hub's monitoring service exposed over http on 127.0.0.1, read back remotely.
     /// </summary>
+    [Collection("WCF")]
     public class RemoteMonitoringTests : IDisposable
     {
         private readonly Uri _location = Loopback.NewAddress("HubMonitoring");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -39,15 +40,29 @@ namespace Ixriren.Framework.Tests.ServiceModel
     public interface ICalculator
     {
         [OperationContract]
+        int Add(int a, int b);
+
+        [OperationContract]
+        string Caller();
+
+        [OperationContract]
+        void Fail(string kind);
+    }
+
+    /// <summary>
+    /// The REST face of the calculator, for service and client (a contract type of its own: under
+    /// Mono a REST endpoint breaks the SOAP replies of the contract types it shares).
+    /// </summary>
+    [ServiceContract(Namespace = "urn:ixr-tests")]
+    public interface IWebCalculator
+    {
+        [OperationContract]
         [WebGet]
         int Add(int a, int b);
 
         [OperationContract]
         [WebGet]
         string Caller();
-
-        [OperationContract]
-        void Fail(string kind);
     }
 
     /// <summary>
@@ -59,11 +74,9 @@ namespace Ixriren.Framework.Tests.ServiceModel
     public interface ICalculatorClient
     {
         [OperationContract]
-        [WebGet]
         int Add(int a, int b);
 
         [OperationContract]
-        [WebGet]
         [FaultContract(typeof(LoggedExceptionDetail))]
         [FaultContract(typeof(CbpExceptionDetail))]
         string Caller();
@@ -77,16 +90,17 @@ namespace Ixriren.Framework.Tests.ServiceModel
     /// <summary>
     /// A hub service behind WCF, with the framework's exception and logging behaviors.
     /// </summary>
-    public class CalculatorService : CbpWcfService, ICalculator
+    public class CalculatorService : CbpWcfService, ICalculator, IWebCalculator
     {
         /// <summary>
-        /// The logical operation the last Add ran in.
+        /// The logical operation each Add ran in, by its operands ("2+3").
         /// </summary>
-        public static object LastOperation;
+        public static readonly ConcurrentDictionary<string, object> Operations = new ConcurrentDictionary<string, object>();
 
         public int Add(int a, int b)
         {
-            LastOperation = Trace.CorrelationManager.LogicalOperationStack.Count > 0 ? Trace.CorrelationManager.LogicalOperationStack.Peek() : null;
+            var stack = Trace.CorrelationManager.LogicalOperationStack;
+            Operations[a + "+" + b] = stack.Count > 0 ? stack.Peek() : null;
             return HubOperationContext.Current.Hub.GetService<ICounterService>().Add(a, b);
         }
 
