@@ -46,14 +46,14 @@ namespace Ixriren.Framework.Text
 
         public TextScanner(string textToScan)
             {
-            Check.ArgumentNotNull(textToScan, CbpMessageID.SCANNER_NULLTEXT);
+            Check.CheckIsNotNull(textToScan, () => Check.ThrowNull("textToScan", CbpMessageID.SCANNER_NULLTEXT));
             _array = textToScan.ToCharArray();
             _iLength = _array.Length;
             }
 
         public TextScanner(char[] textToScan)
             {
-            Check.ArgumentNotNull(textToScan, CbpMessageID.SCANNER_NULLTEXT);
+            Check.CheckIsNotNull(textToScan, () => Check.ThrowNull("textToScan", CbpMessageID.SCANNER_NULLTEXT));
             _array = textToScan;
             _iLength = _array.Length;
             }

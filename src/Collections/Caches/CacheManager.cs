@@ -53,7 +53,7 @@ namespace Ixriren.Framework.Collections.Caches
         public ICache<ICacheable> GetOrCreate(ICacheable key)
         {
             // A key is required because its CacheName selects the cache.
-            Check.ArgumentNotNull(key, CbpMessageID.KeyCannotBeNull);
+            Check.CheckIsNotNull(key, () => Check.ThrowNull("key", CbpMessageID.KeyCannotBeNull));
 
             return GetOrCreate(key.CacheName);
         }
@@ -158,7 +158,7 @@ namespace Ixriren.Framework.Collections.Caches
         /// </summary>
         public void RemoveValue(ICacheable key)
         {
-            Check.ArgumentNotNull(key, CbpMessageID.KeyCannotBeNull);
+            Check.CheckIsNotNull(key, () => Check.ThrowNull("key", CbpMessageID.KeyCannotBeNull));
             // Never creates a cache just to remove from it.
             ICache<ICacheable> cache = Get(key.CacheName);
             if (cache != null)
