@@ -59,7 +59,7 @@ namespace Ixriren.Framework.Tests
         {
             var error = Assert.ThrowsAny<CbpException>(() => ArithmeticFormula.Parse(formula));
             Assert.Equal(id, error.CbpErrorId);
-            Assert.False(string.IsNullOrEmpty(error.Cause));
+            Assert.Contains(formula.Substring(1, 3), error.Cause);
         }
 
         [Fact]
