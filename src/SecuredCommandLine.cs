@@ -61,17 +61,21 @@ namespace Ixriren.Framework
             while (index < length)
             {
                 // Skip whitespace
-                while (unsecured[index] == ' ')
+                while (index < length && unsecured[index] == ' ')
                 {
                     index++;
                 }
 
                 // Arguments are produced only from quoted segments, which is how ConcatArguments
-                // writes them.
-                if (unsecured[index] == '"')
+                // writes them; any other character is skipped.
+                if (index < length && unsecured[index] == '"')
                 {
                     index++;
                     arguments.Add(ReadQuotedArgument(unsecured, ref index));
+                }
+                else
+                {
+                    index++;
                 }
             }
 

@@ -93,6 +93,8 @@ namespace Ixriren.Framework.Security.Cryptography {
             }
 
             using (RSACryptoServiceProvider c = new RSACryptoServiceProvider(keyLength, param)) {
+                // Mono génère (et enregistre) la clé au premier usage seulement.
+                c.ExportParameters(false);
             }
         }
 

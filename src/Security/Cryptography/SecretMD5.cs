@@ -178,7 +178,7 @@ namespace Ixriren.Framework.Security.Cryptography
                 {
                     long start = _startIndex - oldCurrentPosition + offset;
                     long stop = start + (_stopIndex - _startIndex);
-                    long lastIndex = stop > buffer.Length - 1 ? buffer.Length - 1 : stop;
+                    long lastIndex = stop > offset + result - 1 ? offset + result - 1 : stop;
                     for (long i = start; i <= lastIndex; i++)
                     {
                         buffer[i] = (byte)(buffer[i] ^ _secretKey[_secretIndex++]);
