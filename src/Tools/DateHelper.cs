@@ -263,7 +263,7 @@ namespace Ixriren.Framework.Tools
             if (dt.WeekOfYear == 0)
             {
                 // Week 0 is resolved from the last day of the previous year.
-                dt.WeekOfYear = WeekNumber(new DateTime(dt.ComputedYear - 1, 31, 12), out year);
+                dt.WeekOfYear = WeekNumber(new DateTime(dt.ComputedYear - 1, 12, 31), out year);
             }
             else if (dt.WeekOfYear == 53 && !includeWeek53 && DateToWeek(new DateTime(dt.ComputedYear, 12, 31)).DayOfWeek < 5)
             {

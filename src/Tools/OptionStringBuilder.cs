@@ -60,14 +60,14 @@ namespace Ixriren.Framework.Tools {
         /// <param name="type">Type to test.</param>
         /// <returns>True if a type is handled.</returns>
 		internal static bool IsTypeHandled(Type type) {
-			// The type must match exactly, so nullable types, decimal and enums are not handled.
+			// The type must match exactly, so nullable types, decimal and enums are not handled, nor
+			// byte arrays, which Convert.ChangeType cannot turn into text.
 			return type.Equals(typeof(string)) ||
 			type.Equals(typeof(bool)) ||
 			type.Equals(typeof(int)) ||
 			type.Equals(typeof(uint)) ||
 			type.Equals(typeof(float)) ||
 			type.Equals(typeof(double)) ||
-			type.Equals(typeof(byte[])) ||
 			type.Equals(typeof(DateTime)) ||
 			type.Equals(typeof(short)) ||
 			type.Equals(typeof(ushort)) ||
