@@ -83,8 +83,8 @@ namespace Ixriren.Framework.Xml
 				{
 					XmlSchemaValidatorResultItem item = new XmlSchemaValidatorResultItem
 					{
-						LineNumber = xsd.LineNumber,
-						LinePosition = xsd.LinePosition,
+						LineNumber = e.Exception.LineNumber,
+						LinePosition = e.Exception.LinePosition,
 						Message = e.Message,
 						Target = "XML",
 					};
