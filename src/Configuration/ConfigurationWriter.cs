@@ -92,7 +92,9 @@ namespace Ixriren.Framework.Configuration
                 {
                     ConfigurationSection section = sectionGroup.Sections[i];
                     // Only sections declared in this file are candidates; inherited ones are kept.
-                    exclude = section.SectionInformation.IsDeclared && isExcluded(section);
+                    // Mono never sets IsDeclared: there, a section written in the file stands for it.
+                    bool declared = section.SectionInformation.IsDeclared || (Type.GetType("Mono.Runtime") != null && section.ElementInformation.IsPresent);
+                    exclude = declared && isExcluded(section);
                 }
                 catch (ConfigurationErrorsException)
                 {

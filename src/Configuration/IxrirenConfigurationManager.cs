@@ -270,6 +270,8 @@ namespace Ixriren.Framework.Configuration
                 {
                     File.Delete(filePath);
                 }
+
+                disposed = true;
             }
         }
     }
