@@ -78,7 +78,7 @@ namespace Ixriren.Framework
         /// <summary>
         /// Gets the "ToDo" message of the raised exception.
         /// </summary>
-        public string ToDo
+        public new string ToDo
         {
             get { return _toDo; }
         }

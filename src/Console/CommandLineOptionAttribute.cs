@@ -22,6 +22,6 @@ namespace Ixriren.Framework.Console
 		/// <summary>
 		/// Other names the option is known by.
 		/// </summary>
-		public IEnumerable<string> Aliases { get; set; }
+		public string[] Aliases { get; set; }
 	}
 }
