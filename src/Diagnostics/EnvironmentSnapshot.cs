@@ -51,7 +51,8 @@ namespace Ixriren.Framework.Diagnostics
             // Absent AppDomain values are recorded as the text "null" so they stay visible in
             // output.
             this.ApplicationIdentity = AppDomain.CurrentDomain.ApplicationIdentity != null ? AppDomain.CurrentDomain.ApplicationIdentity.FullName : "null";
-            this.ApplicationTrust = AppDomain.CurrentDomain.ApplicationTrust != null ? AppDomain.CurrentDomain.ApplicationTrust.ToXml().ToString() : "null";
+            // Mono does not implement ApplicationTrust (NotImplementedException): it is read on Windows only.
+            this.ApplicationTrust = Environment.OSVersion.Platform == PlatformID.Win32NT && AppDomain.CurrentDomain.ApplicationTrust != null ? AppDomain.CurrentDomain.ApplicationTrust.ToXml().ToString() : "null";
             this.BaseDirectory = AppDomain.CurrentDomain.BaseDirectory;
             this.DynamicDirectory = AppDomain.CurrentDomain.DynamicDirectory;
             this.FriendlyName = AppDomain.CurrentDomain.FriendlyName;

@@ -27,7 +27,7 @@ namespace Ixriren.Framework.Diagnostics
         /// </summary>
         protected LogCategory(string categoryCode)
         {
-            Check.CheckIsNotNullOrEmpty(categoryCode, () => CommonException.Create_EmptyCategoryCode());
+            Check.CheckIsNotNullOrEmpty(categoryCode, () => { throw CommonException.Create_EmptyCategoryCode(); });
             this.CategoryCode = categoryCode;
         }
         #endregion Constructors

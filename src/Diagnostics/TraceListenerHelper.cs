@@ -13,6 +13,13 @@ namespace Ixriren.Framework.Diagnostics
         /// </summary>
         internal static void LogTraceListenerError(Exception exception, TraceListener listener)
         {
+            // The event log API (advapi32) exists on Windows only; elsewhere the error is only kept
+            // by the listener.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return;
+            }
+
             // get the windows event log provider registered as my source
             var eventSource = NativeMethods.RegisterEventSource(null, ((AssemblyProductAttribute)Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyProductAttribute), false)[0]).Product);
             try

@@ -10,6 +10,8 @@ namespace Ixriren.Framework.Threading
     /// </summary>
     public class LockFileWaitHandle : IDisposable
     {
+        private static readonly TimeSpan StaleAfter = TimeSpan.FromMinutes(1);
+
         private FileStream _lockFile;
 
         public LockFileWaitHandle(string lockFileName)
@@ -21,9 +23,15 @@ namespace Ixriren.Framework.Threading
                 {
                     _lockFile = new FileStream(lockFileName, FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose);
                 }
-                catch (IOException)
+                catch (IOException e) when (!(e is DirectoryNotFoundException))
                 {
-                    // Held by another writer: wait for it to delete the file.
+                    // Held by another writer: wait for it to delete the file. A file left by a writer
+                    // that died (only Windows deletes it then) is taken over once it is stale.
+                    if (File.GetLastWriteTimeUtc(lockFileName) < DateTime.UtcNow - StaleAfter)
+                    {
+                        File.Delete(lockFileName);
+                    }
+
                     Thread.Sleep(10);
                 }
             }

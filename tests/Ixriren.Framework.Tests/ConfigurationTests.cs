@@ -250,42 +250,6 @@ namespace Ixriren.Framework.Tests
             Assert.False(File.Exists(Path.Combine(first, "f0.cegidconfig")));
         }
 
-        private class RecordingLogSource : ILogSource
-        {
-            public readonly System.Collections.Generic.List<string> Lines = new System.Collections.Generic.List<string>();
-
-            public string Code { get { return "test"; } }
-
-            public string Name { get { return "test"; } }
-
-            public bool ShouldLogError { get { return true; } }
-
-            public bool ShouldLogWarning { get { return true; } }
-
-            public bool ShouldLogInformation { get { return true; } }
-
-            public bool ShouldLogVerbose { get { return true; } }
-
-            public bool ShouldLog(LogLevel level)
-            {
-                return true;
-            }
-
-            public bool ShouldLogCategory(string category)
-            {
-                return true;
-            }
-
-            public void Log(LogLevel level, string category, string message)
-            {
-                Lines.Add(category + ": " + message);
-            }
-
-            public void LogFormat(LogLevel level, string category, string format, params object[] args)
-            {
-                Log(level, category, string.Format(format, args));
-            }
-        }
 
         [Fact]
         public void ProfilerIsEnabledByTheConfigFolderAndTimesCounters()

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using Ixriren.Framework.Console;
+using Ixriren.Framework.Diagnostics;
 using Ixriren.Framework.Tools;
 using Xunit;
 
@@ -160,6 +162,28 @@ namespace Ixriren.Framework.Tests
             var malformed = new CbpException("X", "there");
             Assert.Equal("X", malformed.CbpErrorId);
             Assert.Equal("Malformed exception ID : X", malformed.Cause);
+        }
+
+        [Fact]
+        public void ColorizedConsoleListenerWritesTracesToTheConsole()
+        {
+            var writer = new StringWriter();
+            var oldOut = System.Console.Out;
+            System.Console.SetOut(writer);
+            try
+            {
+                var source = new TraceSource(Guid.NewGuid().ToString(), SourceLevels.All);
+                source.Listeners.Add(new ColorizedConsoleTraceListener());
+                source.TraceEvent(TraceEventType.Error, 3, "red line");
+                source.TraceEvent(TraceEventType.Information, 4, "cyan line");
+            }
+            finally
+            {
+                System.Console.SetOut(oldOut);
+            }
+
+            Assert.Contains(" Error: 3 : red line", writer.ToString());
+            Assert.Contains(" Information: 4 : cyan line", writer.ToString());
         }
     }
 }

@@ -176,17 +176,8 @@ namespace Ixriren.Framework.Tests
             var secured = SecuredCommandLine.SecureArguments(new[] { "/NAME:a b", "quote\"d\\", "" });
             Assert.True(SecuredCommandLine.IsSecuredArgument(secured));
 
-            var child = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + new Uri(typeof(Program).Assembly.CodeBase).LocalPath + "\" first " + secured + " last")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            using (var process = Process.Start(child))
-            {
-                var output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(30000));
-                Assert.Equal(new[] { "first", "/NAME:a b", "quote\"d\\", "", "last" }, output.Split('\n').Select(l => l.TrimEnd('\r')).Reverse().Skip(1).Reverse());
-            }
+            var output = Child.Run("first", secured, "last");
+            Assert.Equal(new[] { "first", "/NAME:a b", "quote\"d\\", "", "last" }, output.Split('\n').Select(l => l.TrimEnd('\r')).Reverse().Skip(1).Reverse());
         }
 
         [Theory]
