@@ -102,5 +102,19 @@ namespace Ixriren.Framework.Tests
             Assert.Throws<InvalidOperationException>(() => ReenterProtect.Execute(action));
             Assert.Equal(1, ReenterProtect.Return(() => 1));
         }
+
+        [Fact]
+        public void CrossProcessLockWaitsForItsHolder()
+        {
+            var name = Guid.NewGuid().ToString("N");
+            Task waiting;
+            using (CrossProcessLockFactory.CreateCrossProcessLock(name))
+            {
+                waiting = Task.Run(() => CrossProcessLockFactory.CreateCrossProcessLock(name).Dispose());
+                Assert.False(waiting.Wait(200));
+            }
+
+            Assert.True(waiting.Wait(5000));
+        }
     }
 }
