@@ -15,9 +15,9 @@ using Xunit;
 namespace Ixriren.Framework.Tests
 {
     /// <summary>
-    /// Tests that set the process-wide application platform run one at a time.
+    /// Tests that set the process-wide application platform run alone.
     /// </summary>
-    [CollectionDefinition("Platform")]
+    [CollectionDefinition("Platform", DisableParallelization = true)]
     public class PlatformCollection
     {
     }

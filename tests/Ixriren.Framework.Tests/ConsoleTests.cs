@@ -10,9 +10,9 @@ using Xunit;
 namespace Ixriren.Framework.Tests
 {
     /// <summary>
-    /// Tests that replace the process-wide console writers run one at a time.
+    /// Tests that replace the process-wide console writers run alone.
     /// </summary>
-    [CollectionDefinition("Console")]
+    [CollectionDefinition("Console", DisableParallelization = true)]
     public class ConsoleCollection
     {
     }
