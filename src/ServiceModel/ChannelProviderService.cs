@@ -95,6 +95,8 @@ namespace Ixriren.Framework.ServiceModel
             // Resolved here, so GetChannel and ReleaseChannel must not be called before the
             // service has started.
             _contextService = CurrentHub.GetService<IContextService>();
+            // The log source is looked up now: OnStop logs, and a stopping hub refuses lookups.
+            _ = Log;
         }
 
         protected override void OnStop()
@@ -183,7 +185,7 @@ namespace Ixriren.Framework.ServiceModel
                 monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_URI, channelInfo.Key), typeof(Uri));
                 monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_CREDENTIALS, channelInfo.Key), typeof(string));
                 monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_CATEGORY, channelInfo.Key), typeof(string));
-                monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_HITS, channelInfo.Key), typeof(int));
+                monitorableAttributes.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_HITS, channelInfo.Key), typeof(long));
             }
         }
 
@@ -205,10 +207,9 @@ namespace Ixriren.Framework.ServiceModel
                 monitorableFunc.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_URI, currentKey), () => currentChannelInfo.Uri);
                 monitorableFunc.Add(string.Format(CultureInfo.InvariantCulture, MONITORABLE_CACHED_CHANNEL_CREDENTIALS, currentKey), () =>
                 {
-                    // With no context, or Windows authentication without an explicit credential,
-                    // the channel runs as the process identity, so that account name is shown.
-                    var isWindows = currentChannelInfo.CredentialsContext == null || (currentChannelInfo.CredentialsContext.AuthenticationType == AuthenticationType.Windows
-                                            && currentChannelInfo.CredentialsContext.ClientCredential == null);
+                    // With no context, or no explicit credential, the channel runs as the process
+                    // identity, so that account name is shown.
+                    var isWindows = currentChannelInfo.CredentialsContext == null || currentChannelInfo.CredentialsContext.ClientCredential == null;
                     return string.Format(CultureInfo.CurrentCulture, "{0} : {1}", currentChannelInfo.CredentialsContext?.AuthenticationType, isWindows
                                                             ? WindowsIdentity.GetCurrent().Name
                                                             : string.Format(CultureInfo.CurrentCulture, @"{0}\{1}", currentChannelInfo.CredentialsContext.ClientCredential.Domain, currentChannelInfo.CredentialsContext.ClientCredential.UserName));
