@@ -78,8 +78,8 @@ namespace Ixriren.Framework.Tests
                 {
                 }
 
-                same = Task.Run(() => LockManager.Lock(42).Dispose());
-                Assert.True(Task.Run(() => LockManager.Lock(43).Dispose()).Wait(5000));
+                same = Task.Factory.StartNew(() => LockManager.Lock(42).Dispose(), TaskCreationOptions.LongRunning);
+                Assert.True(Task.Factory.StartNew(() => LockManager.Lock(43).Dispose(), TaskCreationOptions.LongRunning).Wait(5000));
                 Assert.False(same.Wait(200));
             }
 
