@@ -355,4 +355,18 @@ namespace Ixriren.Framework.Tests.ServiceModel
             Assert.Equal(id, exception.CbpErrorId);
         }
     }
+
+    public class CredentialsContextExtensionTests
+    {
+        [Fact]
+        public void WithoutACredentialTheUserAndDomainAreThoseOfTheProcessIdentity()
+        {
+            var integrated = new CredentialsContext { AuthenticationType = AuthenticationType.Windows };
+
+            // Under Mono the identity's name is the POSIX user, without a domain.
+            Assert.True(integrated.GetIsWindowsIntegrated());
+            Assert.Equal(Environment.UserName, integrated.GetUser());
+            Assert.Equal(string.Empty, integrated.GetDomain());
+        }
+    }
 }
