@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Ixriren.Framework.Console
 {
@@ -22,6 +21,6 @@ namespace Ixriren.Framework.Console
 		/// <summary>
 		/// Other names the option is known by.
 		/// </summary>
-		public IEnumerable<string> Aliases { get; set; }
+		public string[] Aliases { get; set; }
 	}
 }
