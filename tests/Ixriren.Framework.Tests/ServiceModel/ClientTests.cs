@@ -201,6 +201,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
     /// L9: the WCF client side (channel provider, authentication retry, typed proxies) of a hub,
     /// against the calculator hosted on 127.0.0.1.
     /// </summary>
+    [Collection("WCF")]
     public class ClientTests : IDisposable
     {
         private static readonly Uri CalculatorPath = new Uri("Calculator.svc", UriKind.Relative);
@@ -352,6 +353,20 @@ namespace Ixriren.Framework.Tests.ServiceModel
             var exception = Assert.Throws<ServiceModelSecurityException>(() => AddThroughTheHelper());
 
             Assert.Equal(id, exception.CbpErrorId);
+        }
+    }
+
+    public class CredentialsContextExtensionTests
+    {
+        [Fact]
+        public void WithoutACredentialTheUserAndDomainAreThoseOfTheProcessIdentity()
+        {
+            var integrated = new CredentialsContext { AuthenticationType = AuthenticationType.Windows };
+
+            // Under Mono the identity's name is the POSIX user, without a domain.
+            Assert.True(integrated.GetIsWindowsIntegrated());
+            Assert.Equal(Environment.UserName, integrated.GetUser());
+            Assert.Equal(string.Empty, integrated.GetDomain());
         }
     }
 }
