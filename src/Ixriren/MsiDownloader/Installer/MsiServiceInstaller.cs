@@ -140,7 +140,7 @@ namespace Ixriren.MsiDownloader.Installer
 
       /// <summary>
       /// Sends all products in one request to the service, then polls until the installation
-      /// finishes and rethrows the service's last error if it reports one.
+      /// finishes and rethrows the service's last error, or the failure it sent, if there is one.
       /// </summary>
       public void Install(IList<ProductDescription> msiProducts, IDictionary<string, string> msiParameters)
       {
