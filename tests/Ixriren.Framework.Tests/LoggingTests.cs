@@ -122,7 +122,7 @@ namespace Ixriren.Framework.Tests
             Task write;
             using (new LockFileWaitHandle(file + ".lck"))
             {
-                write = Task.Run(() => listener.WriteLine("after"));
+                write = Task.Factory.StartNew(() => listener.WriteLine("after"), TaskCreationOptions.LongRunning);
                 Assert.False(write.Wait(200));
             }
 
@@ -131,7 +131,7 @@ namespace Ixriren.Framework.Tests
 
             File.WriteAllText(file + ".lck", "");
             File.SetLastWriteTimeUtc(file + ".lck", DateTime.UtcNow.AddHours(-1));
-            Assert.True(Task.Run(() => listener.WriteLine("stale")).Wait(5000));
+            Assert.True(Task.Factory.StartNew(() => listener.WriteLine("stale"), TaskCreationOptions.LongRunning).Wait(5000));
         }
 
         [Fact]

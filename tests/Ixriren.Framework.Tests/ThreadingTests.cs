@@ -110,7 +110,7 @@ namespace Ixriren.Framework.Tests
             Task waiting;
             using (CrossProcessLockFactory.CreateCrossProcessLock(name))
             {
-                waiting = Task.Run(() => CrossProcessLockFactory.CreateCrossProcessLock(name).Dispose());
+                waiting = Task.Factory.StartNew(() => CrossProcessLockFactory.CreateCrossProcessLock(name).Dispose(), TaskCreationOptions.LongRunning);
                 Assert.False(waiting.Wait(200));
             }
 
