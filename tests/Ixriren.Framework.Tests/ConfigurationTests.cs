@@ -25,6 +25,8 @@ namespace Ixriren.Framework.Tests
     [Collection("Platform")]
     public class ConfigurationTests : IDisposable
     {
+        private const string Extension = ConfigurationConstants.CONFIGURATION_FILE_EXTENSION;
+
         public class SpecificSection : ConfigurationSection
         {
             [ConfigurationProperty("value")]
@@ -56,7 +58,7 @@ namespace Ixriren.Framework.Tests
             var folder = Path.Combine(_root, name);
             Directory.CreateDirectory(folder);
             for (var i = 0; i < files.Length; i++)
-                File.WriteAllText(Path.Combine(folder, "f" + i + ".cegidconfig"), "<configuration>" + files[i] + "</configuration>");
+                File.WriteAllText(Path.Combine(folder, "f" + i + Extension), "<configuration>" + files[i] + "</configuration>");
             return folder;
         }
 
@@ -215,11 +217,11 @@ namespace Ixriren.Framework.Tests
             using (var configuration = ConfigurationFactory.GetConfiguration(folder))
                 ConfigurationWriter.Save(configuration.Configuration, folder);
 
-            Assert.True(File.Exists(Path.Combine(folder, "specific.cegidconfig")));
-            Assert.False(File.Exists(Path.Combine(folder, "shared.cegidconfig")));
-            Assert.True(File.Exists(Path.Combine(common, "shared.cegidconfig")));
-            Assert.False(File.Exists(Path.Combine(common, "specific.cegidconfig")));
-            Assert.False(File.Exists(Path.Combine(common, "f0.cegidconfig")));
+            Assert.True(File.Exists(Path.Combine(folder, "specific" + Extension)));
+            Assert.False(File.Exists(Path.Combine(folder, "shared" + Extension)));
+            Assert.True(File.Exists(Path.Combine(common, "shared" + Extension)));
+            Assert.False(File.Exists(Path.Combine(common, "specific" + Extension)));
+            Assert.False(File.Exists(Path.Combine(common, "f0" + Extension)));
 
             using (var configuration = ConfigurationFactory.GetConfiguration(folder))
             {
@@ -246,8 +248,8 @@ namespace Ixriren.Framework.Tests
                 manager.Save();
             }
 
-            Assert.True(File.Exists(Path.Combine(first, "connectionStrings.cegidconfig")));
-            Assert.False(File.Exists(Path.Combine(first, "f0.cegidconfig")));
+            Assert.True(File.Exists(Path.Combine(first, "connectionStrings" + Extension)));
+            Assert.False(File.Exists(Path.Combine(first, "f0" + Extension)));
         }
 
 
