@@ -393,7 +393,7 @@ namespace Ixriren.Framework.Services
 
             ServiceFactoryAttribute attFactory = factoryType.GetCustomAttributes(typeof(ServiceFactoryAttribute), false).Cast<ServiceFactoryAttribute>().SingleOrDefault();
 
-            IEnumerable<string> subcontracts = attFactory == null ? Enumerable.Empty<string>() : attFactory.Subcontracts.Select(c => c.AssemblyQualifiedName);
+            IEnumerable<string> subcontracts = attFactory == null ? Enumerable.Empty<string>() : attFactory.Subcontracts.Select(c => c.FullName);
 
             RegisterService((IApplicationServiceDescription)new ApplicationServiceDescription(serviceName, factoryType.AssemblyQualifiedName, false, ServiceHostingMode.Singleton, this, subcontracts));
         }

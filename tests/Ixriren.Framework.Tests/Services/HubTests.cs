@@ -52,6 +52,15 @@ namespace Ixriren.Framework.Tests.Services
         }
 
         [Fact]
+        public void GetServicesAsFindsAServiceByTheSubcontractsOfItsRegisteredFactory()
+        {
+            var hub = HubFactory.CreateInstance(NewName());
+            hub.RegisterService<IGreetingService, GreetingServiceFactory>();
+
+            Assert.Same(hub.GetService<IGreetingService>(), hub.GetServicesAs<IMonitorable>().Single());
+        }
+
+        [Fact]
         public void ADependencyIsStartedBeforeTheServiceThatUsesIt()
         {
             var hub = HubConfigurator.CreateHub(NewName(), new TestHubConfigurator());
