@@ -32,12 +32,12 @@ namespace Ixriren.Framework.Tests
 
         [Theory]
         [InlineData("1+2*3", 7)]
-        [InlineData("10 - 4 - 3", 9)]
-        [InlineData("8 / 4 / 2", 4)]
+        [InlineData("10 - 4 - 3", 3)]
+        [InlineData("8 / 4 / 2", 1)]
         [InlineData("7 % 4", 3)]
         [InlineData("-5 + 1.5e3", 1495)]
         [InlineData(".5 * 4", 2)]
-        public void OperatorsChainToTheRight(string formula, decimal expected)
+        public void OperatorsOfOneLevelGroupToTheLeft(string formula, decimal expected)
         {
             Assert.Equal(expected, Evaluate(formula));
         }
@@ -69,6 +69,15 @@ namespace Ixriren.Framework.Tests
             var text = new ArithmeticGenerator().Generate(formula.ArithmeticExpression);
             Assert.Equal("- (1.5 + [ x ]) * @ Max (2, [ x ] ) - 3 % 2", text);
             Assert.Equal(Evaluate("-(1.5+[x])*@Max(2,[x]) - 3 % 2", 3), Evaluate(text, 3));
+        }
+
+        [Theory]
+        [InlineData("10-(4-[x])", 9)]
+        [InlineData("(10-4)-[x]", 3)]
+        public void GeneratedTextKeepsTheGrouping(string formula, decimal expected)
+        {
+            var text = new ArithmeticGenerator().Generate(ArithmeticFormula.Parse(formula).ArithmeticExpression);
+            Assert.Equal(expected, Evaluate(text, 3));
         }
 
         private class ParameterToConstant : DefaultArithmeticRebuilder

@@ -51,15 +51,15 @@ namespace Ixriren.Framework.Tools.Ast
 			// Transient nodes make no tree node of their own; the single child takes their place,
 			// so only nodes with a factory reach the tree.
 			base.MarkTransient(ArithmeticExpression);
-			// The right operand is the whole remaining expression, so "a - b - c" parses as "a -
-			// (b - c)"; operators chain to the right.
-			AdditionExpression.Rule = AdditionExpressionLeft + AdditionOperator + ArithmeticExpression;
+			// The left operand is the whole preceding expression, so "a - b - c" parses as "(a -
+			// b) - c"; operators chain to the left.
+			AdditionExpression.Rule = ArithmeticExpression + AdditionOperator + AdditionExpressionLeft;
 			AdditionExpressionLeft.Rule =  ProductExpression | ProductExpressionLeft;
 			base.MarkTransient(AdditionExpressionLeft);
 			AdditionOperator.Rule =  ToTerm("+") | ToTerm("-");
-			// The right side is AdditionExpressionLeft, so a product chains to the right too: "a /
-			// b / c" parses as "a / (b / c)".
-			ProductExpression.Rule = ProductExpressionLeft + ProductOperator + AdditionExpressionLeft;
+			// The left side is AdditionExpressionLeft, so a product chains to the left too: "a /
+			// b / c" parses as "(a / b) / c".
+			ProductExpression.Rule = AdditionExpressionLeft + ProductOperator + ProductExpressionLeft;
 			ProductExpressionLeft.Rule =  SignedExpression | NumericExpression;
 			base.MarkTransient(ProductExpressionLeft);
 			ProductOperator.Rule =  ToTerm("*") | ToTerm("/") | ToTerm("%");
