@@ -267,7 +267,9 @@ namespace Ixriren.Framework.Tools
             }
             else if (dt.WeekOfYear == 53 && !includeWeek53 && DateToWeek(new DateTime(dt.ComputedYear, 12, 31)).DayOfWeek < 5)
             {
+                // That week 1 belongs to the next year.
                 dt.WeekOfYear = 1;
+                dt.ComputedYear++;
             }
             year = dt.ComputedYear;
             return dt.WeekOfYear;

@@ -18,6 +18,16 @@ namespace Ixriren.Framework.Tests
             Assert.Equal(2020, year);
         }
 
+        [Fact]
+        public void WeekNumberWithoutWeek53FoldsItIntoWeek1OfTheNextYear()
+        {
+            int year;
+            Assert.Equal(1, DateHelper.WeekNumber(new DateTime(2026, 12, 31), out year, false));
+            Assert.Equal(2027, year);
+            Assert.Equal(53, DateHelper.WeekNumber(new DateTime(2026, 12, 31), out year, true));
+            Assert.Equal(2026, year);
+        }
+
         [Theory]
         [InlineData("WeekDefMon4thJan", "2019-12-29", 2019, 52, 7)]
         [InlineData("WeekDefMon4thJan", "2018-12-31", 2019, 1, 1)]
