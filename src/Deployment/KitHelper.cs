@@ -412,9 +412,9 @@ namespace Ixriren.Framework.Deployment
             {
                 error = DeploymentException.Create_InvalidVersionInXml(value, overfowError);
             }
-            catch (ArgumentOutOfRangeException rangeError)
+            catch (ArgumentException argumentError)
             {
-                error = DeploymentException.Create_InvalidVersionInXml(value, rangeError);
+                error = DeploymentException.Create_InvalidVersionInXml(value, argumentError);
             }
 
             version = null;

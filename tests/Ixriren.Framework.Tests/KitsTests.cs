@@ -110,6 +110,7 @@ namespace Ixriren.Framework.Tests
         [InlineData("<DOCUMENT>", "<DOCUMENT", "DEP00002")]
         [InlineData("upgradecode=\"{", "upgradecode=\"{X", "DEP00003")]
         [InlineData("productversion=\"1.0.0.0\"", "productversion=\"1.x\"", "DEP00004")]
+        [InlineData("productversion=\"1.0.0.0\"", "productversion=\"3\"", "DEP00004")]
         [InlineData(" distribution=\"Samples\"", "", "DEP00005")]
         [InlineData("<INSTALLER filename=", "<INSTALLER file=", "DEP00006")]
         [InlineData("filename=\"SAMPLEBASE.msi\"", "filename=\"MISSING.msi\"", "DEP00007")]
@@ -122,6 +123,7 @@ namespace Ixriren.Framework.Tests
             Assert.False(KitHelper.TryGetKit(Kit("SAMPLEBASE.xml"), true, out kit, out error));
             Assert.Null(kit);
             Assert.Equal(id, Assert.IsType<DeploymentException>(error).CbpErrorId);
+            Assert.Contains("SAMPLEAPP", new KitsDirectory(_folder).PublishedKits.Select(k => k.ProductId));
         }
 
         [Theory]
