@@ -78,6 +78,7 @@ namespace Ixriren.MsiDownloader.Tests
                 Process.Start("kill", "-TERM " + _service.Id).WaitForExit();
                 events.WaitFor("Shutdown");
             }
+            Assert.True(_service.WaitForExit(30000), "The service did not exit");
         }
 
         private MsiInstallerServiceClient Connect(Events events)

@@ -150,6 +150,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
 
             using (var response = context.Response)
             {
+                response.KeepAlive = false;
                 var authorization = context.Request.Headers["Authorization"];
                 if (authorization == Basic(@"CORP\ann", "secret"))
                 {
