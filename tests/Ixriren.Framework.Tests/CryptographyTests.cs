@@ -112,7 +112,7 @@ namespace Ixriren.Framework.Tests
             }
 
             Assert.Equal("CBP50117", Assert.Throws<CbpException>(() => data.AesEncrypt(new byte[5])).CbpErrorId);
-            Assert.ThrowsAny<CryptographicException>(() => "same".AesEncrypt("key").AesDecrypt("other key"));
+            Assert.ThrowsAny<CryptographicException>(() => "same".AesEncrypt("key", true).AesDecrypt("other key"));
         }
 
         private class ShortReads : MemoryStream
