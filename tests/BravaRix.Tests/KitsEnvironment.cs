@@ -28,6 +28,12 @@ namespace Ixriren.MsiDownloader.Tests
     /// </summary>
     public sealed class KitsEnvironment : IDisposable
     {
+        /// <summary>
+        /// The tests' output folder, where the stand-ins and the sample kits are (the tests run in
+        /// the test host's AppDomain, whose base directory is the host's).
+        /// </summary>
+        internal static readonly string BinFolder = Path.GetDirectoryName(typeof(KitsEnvironment).Assembly.Location);
+
         private readonly Process _server;
         private readonly ConcurrentQueue<string> _requests = new ConcurrentQueue<string>();
 
@@ -37,7 +43,7 @@ namespace Ixriren.MsiDownloader.Tests
             KitsFolder = Path.Combine(Folder, "kits");
             ProgramFilesFolder = Path.Combine(Folder, "programs");
             Directory.CreateDirectory(KitsFolder);
-            foreach (var file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "kits")))
+            foreach (var file in Directory.GetFiles(Path.Combine(KitsEnvironment.BinFolder, "kits")))
             {
                 File.Copy(file, Path.Combine(KitsFolder, Path.GetFileName(file)));
             }
@@ -48,8 +54,8 @@ namespace Ixriren.MsiDownloader.Tests
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KitsServer.exe"),
-                string.Format("/FOLDER:\"{0}\" /PORT:{1} /APPPATH:kits /OPTIONS:1 /INSTALLER:\"{2}\"", KitsFolder, Port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IxrirenMsiInstaller.exe")))
+            var start = new ProcessStartInfo(Path.Combine(KitsEnvironment.BinFolder, "KitsServer.exe"),
+                string.Format("/FOLDER:\"{0}\" /PORT:{1} /APPPATH:kits /OPTIONS:1 /INSTALLER:\"{2}\"", KitsFolder, Port, Path.Combine(KitsEnvironment.BinFolder, "IxrirenMsiInstaller.exe")))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true

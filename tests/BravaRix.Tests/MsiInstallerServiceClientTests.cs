@@ -29,7 +29,7 @@ namespace Ixriren.MsiDownloader.Tests
             listener.Start();
             _port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IxrirenMsiInstallerService.exe"),
+            var start = new ProcessStartInfo(Path.Combine(KitsEnvironment.BinFolder, "IxrirenMsiInstallerService.exe"),
                 "/PORT:" + _port + " /STEPDELAY:100") { UseShellExecute = false, WorkingDirectory = _folder };
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(_folder, "registry");
             start.EnvironmentVariables["ProgramFiles"] = Path.Combine(_folder, "programs");

@@ -112,8 +112,8 @@ namespace Ixriren.MsiDownloader.Tests
         {
             var port = FreePort();
             var certificateFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener", port + ".cer");
-            var start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KitsServer.exe"),
-                string.Format("/FOLDER:\"{0}\" /PORT:{1} /APPPATH:kits /OPTIONS:1 /HTTPS", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "kits"), port))
+            var start = new ProcessStartInfo(Path.Combine(KitsEnvironment.BinFolder, "KitsServer.exe"),
+                string.Format("/FOLDER:\"{0}\" /PORT:{1} /APPPATH:kits /OPTIONS:1 /HTTPS", Path.Combine(KitsEnvironment.BinFolder, "kits"), port))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true

@@ -265,7 +265,7 @@ namespace Ixriren.MsiDownloader.Tests
                 record.SetValue("ProductId", MsiInstallerConstants.ServiceProductId);
                 record.SetValue("ProductVersion", version);
             }
-            var start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IxrirenMsiInstallerService.exe"), "/STEPDELAY:30")
+            var start = new ProcessStartInfo(Path.Combine(KitsEnvironment.BinFolder, "IxrirenMsiInstallerService.exe"), "/STEPDELAY:30")
             {
                 UseShellExecute = false,
                 WorkingDirectory = _folder
