@@ -43,7 +43,7 @@ namespace Ixriren.MsiDownloader.Tests
             KitsFolder = Path.Combine(Folder, "kits");
             ProgramFilesFolder = Path.Combine(Folder, "programs");
             Directory.CreateDirectory(KitsFolder);
-            foreach (var file in Directory.GetFiles(Path.Combine(KitsEnvironment.BinFolder, "kits")))
+            foreach (var file in Directory.GetFiles(Path.Combine(BinFolder, "kits")))
             {
                 File.Copy(file, Path.Combine(KitsFolder, Path.GetFileName(file)));
             }
@@ -54,8 +54,8 @@ namespace Ixriren.MsiDownloader.Tests
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var start = new ProcessStartInfo(Path.Combine(KitsEnvironment.BinFolder, "KitsServer.exe"),
-                string.Format("/FOLDER:\"{0}\" /PORT:{1} /APPPATH:kits /OPTIONS:1 /INSTALLER:\"{2}\"", KitsFolder, Port, Path.Combine(KitsEnvironment.BinFolder, "IxrirenMsiInstaller.exe")))
+            var start = new ProcessStartInfo(Path.Combine(BinFolder, "KitsServer.exe"),
+                string.Format("/FOLDER:\"{0}\" /PORT:{1} /APPPATH:kits /OPTIONS:1 /INSTALLER:\"{2}\"", KitsFolder, Port, Path.Combine(BinFolder, "IxrirenMsiInstaller.exe")))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
