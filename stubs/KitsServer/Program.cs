@@ -121,7 +121,7 @@ namespace Ixriren.KitsServer {
             if(File.Exists(certificateFile) && File.Exists(keyFile))
                 return;
             Directory.CreateDirectory(folder);
-            using(var key = new RSACryptoServiceProvider(2048)) {
+            using(var key = NewKey()) {
                 var builder = new X509CertificateBuilder(3) {
                     SerialNumber = Guid.NewGuid().ToByteArray(),
                     IssuerName = "CN=" + host,
@@ -135,6 +135,20 @@ namespace Ixriren.KitsServer {
                 new PrivateKey { RSA = key }.Save(keyFile);
             }
             CbpConsole.WriteLine("Made the self-signed certificate {0}", certificateFile);
+        }
+
+        /// <summary>
+        /// A key whose D, DP and InverseQ do not start with a zero byte: with such a key (about one
+        /// in 80), every handshake of Mono's TLS fails.
+        /// </summary>
+        static RSACryptoServiceProvider NewKey() {
+            while(true) {
+                var key = new RSACryptoServiceProvider(2048);
+                var parts = key.ExportParameters(true);
+                if(parts.D[0] != 0 && parts.DP[0] != 0 && parts.InverseQ[0] != 0)
+                    return key;
+                key.Dispose();
+            }
         }
     }
 }
