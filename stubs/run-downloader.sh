@@ -36,7 +36,7 @@ trap 'kill $SERVER 2>/dev/null || true; stop_service' EXIT
 for _ in $(seq 100); do grep -q "Listening on" "$STATE/kits-server.log" && break; sleep 0.2; done
 
 set +e
-timeout 300 xvfb-run -a -s "-screen 0 1024x768x24" mono "$BRAVARIX" "$@" /HOST:127.0.0.1 /PORT:$PORT /APPPATH:kits
+timeout 300 xvfb-run -a -s "-screen 0 1024x768x24 -noreset" mono "$BRAVARIX" "$@" /HOST:127.0.0.1 /PORT:$PORT /APPPATH:kits
 CODE=$?
 set -e
 echo "BravaRix exit code: $CODE; kits server requests:"
