@@ -138,8 +138,8 @@ namespace Ixriren.KitsServer {
         }
 
         /// <summary>
-        /// A key whose D, DP and InverseQ do not start with a zero byte: with such a key (about one
-        /// in 80), every handshake of Mono's TLS fails.
+        /// A key whose D, DP and InverseQ do not start with a zero byte: with a key where one of
+        /// them does (about one in 80), every handshake of Mono's TLS fails.
         /// </summary>
         static RSACryptoServiceProvider NewKey() {
             while(true) {
