@@ -85,9 +85,12 @@ namespace Ixriren.Framework.Collections.Caches
         /// </returns>
         public ICache<ICacheable> Get(string cacheName)
         {
-            // Reads without _Lock and never creates. Returns null for an unknown name.
+            // Reads under _Lock and never creates. Returns null for an unknown name.
             ICache<ICacheable> cache = null;
-            _caches.TryGetValue(cacheName, out cache);
+            lock(_Lock)
+            {
+                _caches.TryGetValue(cacheName, out cache);
+            }
             return cache;
         }
 
@@ -118,7 +121,8 @@ namespace Ixriren.Framework.Collections.Caches
             ICache<ICacheable> cache;
             // Unlike GetValue, this never creates a cache. A null key fails when CacheName is
             // read.
-            if (_caches.TryGetValue(key.CacheName, out cache))
+            cache = Get(key.CacheName);
+            if (cache != null)
             {
                 return cache.TryGet(key, out value);
             }
