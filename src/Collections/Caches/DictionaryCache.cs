@@ -86,8 +86,11 @@ namespace Ixriren.Framework.Collections.Caches
         /// </summary>
         public virtual bool Exists(TKey key)
         {
-            // Not locked and not counted in HitRatio.
-            return this._Cache.ContainsKey(key);
+            // Not counted in HitRatio.
+            lock (this._Lock)
+            {
+                return this._Cache.ContainsKey(key);
+            }
         }
 
         void ICache<TKey,TValue>.Put(TKey key, TValue value)
