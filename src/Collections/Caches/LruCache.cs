@@ -252,12 +252,15 @@ namespace Ixriren.Framework.Collections.Caches
         /// </summary>
         public virtual void Remove(TKey key)
         {
-            // Not locked here. Put and DoCapacityReached call it while already holding _Lock.
-            var kp = default(KeyValuePair<LinkedListNode<TKey>, TValue>);
-            if (_KeyedValues.TryGetValue(key, out kp))
+            // Locked here too. Put and DoCapacityReached call it while already holding _Lock, which is reentrant.
+            lock (_Lock)
             {
-                _LRU.Remove(kp.Key);
-                _KeyedValues.Remove(key);
+                var kp = default(KeyValuePair<LinkedListNode<TKey>, TValue>);
+                if (_KeyedValues.TryGetValue(key, out kp))
+                {
+                    _LRU.Remove(kp.Key);
+                    _KeyedValues.Remove(key);
+                }
             }
         }
 
