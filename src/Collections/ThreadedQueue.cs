@@ -265,6 +265,7 @@ namespace Ixriren.Framework.Collections
                         if (_terminatedRequest)
                         {
                             _running = false;
+                            break;
                         }
                     }
                 }
