@@ -14,14 +14,13 @@ namespace Ixriren.Framework.Common.Web
         {
             Check.ArgumentNotNull(url, "url");
             
-            // SkipWhile drops only leading empty items; an empty item in the middle, as in
-            // "a=1&&b=2", still reaches the split below.
-            foreach (var variable in url.Query.TrimStart(new[] {'?'}).Split(new[] {'&'}).SkipWhile((p) => string.IsNullOrEmpty(p)))
+            // Empty items, as in "a=1&&b=2" or a trailing "&", are dropped before the split below.
+            foreach (var variable in url.Query.TrimStart(new[] {'?'}).Split(new[] {'&'}).Where((p) => !string.IsNullOrEmpty(p)))
             {
-                var parts = variable.Split(new[] {'='});
-                // A pair with no "=" throws IndexOutOfRangeException. Values keep their URL
+                var parts = variable.Split(new[] {'='}, 2);
+                // A pair with no "=" gets an empty value. Values keep their URL
                 // encoding and are not decoded.
-                variables[parts[0]] = parts[1]; 
+                variables[parts[0]] = parts.Length > 1 ? parts[1] : string.Empty; 
             }
         }
 
