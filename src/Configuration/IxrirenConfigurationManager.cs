@@ -128,7 +128,7 @@ namespace Ixriren.Framework.Configuration
         public void SaveAs(string path)
         {
             // Returns silently for a blank or missing folder, so nothing is written.
-            if (string.IsNullOrWhiteSpace(path) || !Directory.Exists(path))
+            if (string.IsNullOrWhiteSpace(path) || !Directory.Exists(Path.IsPathRooted(path) ? path : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path)))
             {
                 return;
             }
