@@ -43,7 +43,7 @@ namespace Ixriren.Framework.Diagnostics
             // adding up from the earlier runs.
             _stopWatch.Start();
             // This only resets the step baseline; it is not the total time.
-            _lastTime = 0;
+            _lastTime = _stopWatch.Elapsed.TotalMilliseconds;
             if (_logSource != null && _logSource.ShouldLogInformation)
             {
                 if (string.IsNullOrWhiteSpace(message))
