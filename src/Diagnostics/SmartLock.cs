@@ -77,7 +77,7 @@ namespace Ixriren.Framework.Diagnostics
                             Name,
                             HolderName,
                             holderName,
-                            HolderThread.ManagedThreadId,
+                            HolderThread?.ManagedThreadId,
                             Thread.CurrentThread.ManagedThreadId,
                             totalWaitedTime,
                             LockedCount > 1 ? " ainsi que par " + (LockedCount - 1) + " autre(s) threads" : "");
