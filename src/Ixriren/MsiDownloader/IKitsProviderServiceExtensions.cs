@@ -23,7 +23,7 @@ namespace Ixriren.MsiDownloader
             using (var productMsi = kitsProviderService.GetMsiInstaller(product))
             {
                 // The inner using closes the file before the server stream is disposed.
-                using (var file = File.OpenWrite(msiTargetPath))
+                using (var file = File.Create(msiTargetPath))
                 {
                     productMsi.CopyToWithProgress(file, progression, product.Name, product.FileSize);
                 }
@@ -39,7 +39,7 @@ namespace Ixriren.MsiDownloader
             // Same steps as the product download, but for the configuration of productId.
             using (var url = kitsProviderService.GetKitConfiguration(productId))
             {
-                using (var file = File.OpenWrite(configurationTargetPath))
+                using (var file = File.Create(configurationTargetPath))
                 {
                     // The configuration's size is not known here, so 0 is passed and the shared
                     // ProductConfiguration text serves as the label.
@@ -56,7 +56,7 @@ namespace Ixriren.MsiDownloader
             }
             using (var productMsi = kitsProviderService.GetIxrirenMsiInstaller())
             {
-                using (var file = File.OpenWrite(msiTargetPath))
+                using (var file = File.Create(msiTargetPath))
                 {
                     // The size is passed as 0 here too, and MsiInstaller serves as the label.
                     productMsi.CopyToWithProgress(file, progression, MsiDownloaderMessageConstants.MsiInstaller, 0L);
