@@ -73,13 +73,13 @@ namespace Ixriren.MsiInstaller.Model
         /// </returns>
         public override int GetHashCode()
         {
-            // The hash is consistent with Equals because it combines the same five fields; it
-            // throws NullReferenceException if any field is null.
-            return CommonName.GetHashCode()
-                ^ Organization.GetHashCode()
-                ^ Locality.GetHashCode()
-                ^ StateOrProvinceName.GetHashCode()
-                ^ CountryName.GetHashCode();
+            // The hash is consistent with Equals because it combines the same five fields; a
+            // null field contributes zero.
+            return (CommonName == null ? 0 : CommonName.GetHashCode())
+                ^ (Organization == null ? 0 : Organization.GetHashCode())
+                ^ (Locality == null ? 0 : Locality.GetHashCode())
+                ^ (StateOrProvinceName == null ? 0 : StateOrProvinceName.GetHashCode())
+                ^ (CountryName == null ? 0 : CountryName.GetHashCode());
         }
     }
 }
