@@ -12,7 +12,7 @@ namespace Ixriren.MsiInstaller.Model
     public class MsiProduct
     {
         /// <summary>
-        /// The dictionary exists from construction and the property has no setter, so callers fill
+        /// The dictionary is always available and the property has no setter, so callers fill
         /// it in place rather than replacing it.
         /// </summary>
         private IDictionary<string, string> _parameters;
@@ -35,6 +35,6 @@ namespace Ixriren.MsiInstaller.Model
         /// Liste de paramètres.
         /// </summary>
         [DataMember]
-        public IDictionary<string, string> Parameters { get { return _parameters; } }
+        public IDictionary<string, string> Parameters { get { return _parameters ?? (_parameters = new Dictionary<string, string>()); } }
     }
 }
