@@ -320,11 +320,13 @@ namespace Ixriren.Framework.Linq
         Func<TSecond, TKey> secondKeySelector,
         Func<TSource, TSecond, TResult> resultSelector)
     {
-      // Union removes duplicates with the default equality of TResult, so a matched pair appears
-      // once although both joins produce it. It also collapses results that were distinct rows but
-      // compare equal, for example two identical pairs when a key is repeated on both sides.
+      // The left join gives every matched pair and every unmatched source element once; the
+      // elements of second without a match are appended after it with default(TSource) as the
+      // source argument, so no row is repeated or collapsed.
       return source.LeftJoin(second, sourceKeySelector, secondKeySelector, resultSelector)
-          .Union(source.RightJoin(second, sourceKeySelector, secondKeySelector, resultSelector));
+          .Concat(second.GroupJoin(source, secondKeySelector, sourceKeySelector, (s, l) => new JoinGroup<TSecond, IEnumerable<TSource>>(s, l))
+              .Where(g => !g.Joined.Any())
+              .Select(g => resultSelector(default(TSource), g.Source)));
     }
 
     /// <summary>
