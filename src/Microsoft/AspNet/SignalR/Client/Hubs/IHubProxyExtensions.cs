@@ -60,7 +60,7 @@ namespace Microsoft.AspNet.SignalR.Client.Hubs
 
         /// <summary>
         /// int and string are converted directly; any other non-null argument is treated as a JSON
-        /// object and deserialized to the parameter type.
+        /// value and deserialized to the parameter type.
         /// </summary>
         private static object TypeParameter(object p, ParameterInfo parameter)
         {
@@ -76,7 +76,7 @@ namespace Microsoft.AspNet.SignalR.Client.Hubs
             {
                 return p;
             }
-            return (p as JObject).ToObject(parameter.ParameterType);
+            return (p as JToken ?? JToken.FromObject(p)).ToObject(parameter.ParameterType);
         }
     }
 }
