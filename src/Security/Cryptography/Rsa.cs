@@ -130,6 +130,7 @@ namespace Ixriren.Framework.Security.Cryptography {
                         yield return keyId;
                     }
                     dwFlags = CRYPT_NEXT;
+                    pcbData = 1024;
                 }
                 int w32Error = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
                 if (w32Error != ERROR_NO_MORE_ITEMS) {
