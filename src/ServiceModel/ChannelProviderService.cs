@@ -75,8 +75,8 @@ namespace Ixriren.Framework.ServiceModel
 
         private IContextService _contextService;
         /// <summary>
-        /// Keyed by GetServiceHash, so two requests share a channel exactly when their hashes are
-        /// equal.
+        /// Keyed by GetServiceHash; a request shares a channel only when its hash is equal and the
+        /// cached entry was built from the same values and client type.
         /// </summary>
         private ConcurrentDictionary<int, ChannelInfo> _channelInfos;
 
@@ -279,7 +279,21 @@ namespace Ixriren.Framework.ServiceModel
                 }
             }
 
+            var requestUri = servicePath.IsAbsoluteUri ? servicePath : new Uri(serverContext.Location, servicePath);
+
+            if (!IsSameRequest(ci, requestUri, credentialsContext, cacheCategory) || !(ci.Channel is ClientBase<TChannel>))
+                return CreateChannel(requestUri, credentialsContext, createFromConfig, createFromBinding, bindingInitialization);
+
             return (ClientBase<TChannel>)ci.Channel;
+        }
+
+        private static bool IsSameRequest(ChannelInfo ci, Uri uri, ICredentialsContext credentialsContext, string cacheCategory)
+        {
+            var cached = ci.CredentialsContext;
+            return ci.Uri == uri && ci.CacheCategory == cacheCategory
+                && cached?.ClientCredential == credentialsContext?.ClientCredential
+                && cached?.AuthenticationType == credentialsContext?.AuthenticationType
+                && cached?.Realm == credentialsContext?.Realm;
         }
 
         /// <summary>
