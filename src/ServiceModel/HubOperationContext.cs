@@ -301,7 +301,8 @@ namespace Ixriren.Framework.ServiceModel
                     {
                         // Only the text after the last '=' is kept, so "id=a=b" yields "b".
                         string id = paramWanted.Split('=').LastOrDefault(); // Si une chaîne commençant par le paramètre voulu est trouvée, on la sépare à l'égalité et on récupère la dernière partie
-                        return attribute.InitializeContext.DynamicInvoke(new object[] { id });
+                        object typedId = System.ComponentModel.TypeDescriptor.GetConverter(attribute.ParameterType).ConvertFromInvariantString(id);
+                        return attribute.InitializeContext.DynamicInvoke(new object[] { typedId });
                     }
                 }
             }
