@@ -32,8 +32,7 @@ namespace Ixriren.Framework.Services.Configuration
 		#region Attributs
 
 		/// <summary>
-		/// Set by GetElementKey and read by CreateNewElement(string); the shared state makes
-		/// element creation depend on the element that was keyed last.
+		/// Set by GetElementKey.
 		/// </summary>
 		private bool _isMailListener;
 		#endregion
@@ -72,12 +71,11 @@ namespace Ixriren.Framework.Services.Configuration
 		}
 
 		/// <summary>
-		/// The element name is ignored; only the flag left by the last GetElementKey call decides
-		/// the type.
+		/// The element name decides the type.
 		/// </summary>
 		protected override ConfigurationElement CreateNewElement(string elementName)
 		{
-			if (!_isMailListener)
+			if (!string.Equals(elementName, "mail", StringComparison.OrdinalIgnoreCase))
 			{
 				return new LogListenerConfigurationElement();
 			}
