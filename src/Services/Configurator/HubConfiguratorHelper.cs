@@ -170,8 +170,9 @@ namespace Ixriren.Framework.Services.Configurator
 				.Where(type => // ensure we only return valid WCF contracts
 					{
 						// Resolve may return null or throw for types from unreachable assemblies,
-						// so this filter can fail.
-						if (!type.Resolve().IsInterface)
+						// so such types are skipped.
+						var resolvedType = SafeResolve(type, applicationLogFlow);
+						if (resolvedType == null || !resolvedType.IsInterface)
 						{
 							if (applicationLogFlow != null && applicationLogFlow.ShouldLog(LogLevel.Warning))
 								applicationLogFlow.Log(LogLevel.Warning, ServicesMessageConstants.GetGetSubcontractsFromServiceFactoryFailure(type.FullName));
