@@ -123,11 +123,13 @@ namespace Ixriren.Framework.Services.Context
 		/// </summary>
 		internal static IEnumerable<KeyValuePair<Type, IContext>> GetCloneableThreadedContexts(IContextService contextService)
 		{
-			// The result is lazy; it is materialized only when enumerated, which happens inside
-			// the task.
+			// The result is materialized and cloned here, on the calling thread, before the task
+			// starts.
 			return contextService.GetContexts<ThreadedContextStrategy>()
 				// threaded contexts should be cloneable
-				.Where(kvp => kvp.Value as ICloneable != null);
+				.Where(kvp => kvp.Value as ICloneable != null)
+				.Select(kvp => new KeyValuePair<Type, IContext>(kvp.Key, (IContext)(kvp.Value as ICloneable).Clone()))
+				.ToList();
 		}
 
 		internal static void SetCloneableThreadContexts(IContextService contextService, IEnumerable<KeyValuePair<Type, IContext>> threadedContexts)
