@@ -94,14 +94,14 @@ namespace Ixriren.Framework.Services.Context
         #region Helpers
 
         /// <summary>
-        /// XORs the context type's hash with the managed thread id, giving each thread its own slot
-        /// per context type. The result is a boxed int, which is the text monitoring shows as the
+        /// Pairs the context type with the managed thread id, giving each thread its own slot
+        /// per context type. The result is a tuple of both, which is the text monitoring shows as the
         /// key.
         /// </summary>
         private static object CreateKey<T>()
             where T : IContext
         {
-            return typeof(T).GetHashCode() ^ Thread.CurrentThread.ManagedThreadId.GetHashCode();
+            return Tuple.Create(typeof(T), Thread.CurrentThread.ManagedThreadId);
         }
 
         #endregion
