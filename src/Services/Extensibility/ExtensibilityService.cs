@@ -137,14 +137,14 @@ namespace Ixriren.Framework.Services.Extensibility
 		{
 			// Interfaces declared on any base class count as well; Resolve may return null when a
 			// base assembly cannot be found.
-			return type.Interfaces.Any(i => i.FullName.Equals(interfaceFullName))
-				|| (type.BaseType != null && HasInterface(type.BaseType.Resolve(), interfaceFullName));
+			return type != null && (type.Interfaces.Any(i => i.FullName.Equals(interfaceFullName))
+				|| (type.BaseType != null && HasInterface(type.BaseType.Resolve(), interfaceFullName)));
 		}
 
 		private bool HasBaseType(TypeDefinition type, string typeFullName)
 		{
 			// Walks the base chain up to the root, so indirect derivation matches too.
-			return type.BaseType != null && (type.BaseType.FullName.Equals(typeFullName) || HasBaseType(type.BaseType.Resolve(), typeFullName));
+			return type != null && type.BaseType != null && (type.BaseType.FullName.Equals(typeFullName) || HasBaseType(type.BaseType.Resolve(), typeFullName));
 		}
 
 		private class MyResolver : DefaultAssemblyResolver
