@@ -195,7 +195,14 @@ namespace Ixriren.Framework.Services.Monitoring
 		{
 			if (_serviceHost != null)
 			{
-				_serviceHost.Close();
+				if (_serviceHost.State == CommunicationState.Faulted)
+				{
+					_serviceHost.Abort();
+				}
+				else
+				{
+					_serviceHost.Close();
+				}
 				_serviceHost = null;
 			}
 
@@ -209,7 +216,14 @@ namespace Ixriren.Framework.Services.Monitoring
 		{
 			if (_serviceHost != null)
 			{
-				_serviceHost.Close();
+				if (_serviceHost.State == CommunicationState.Faulted)
+				{
+					_serviceHost.Abort();
+				}
+				else
+				{
+					_serviceHost.Close();
+				}
 				_serviceHost = null;
 			}
 		}
