@@ -61,7 +61,15 @@ namespace Ixriren.Framework.Services.Monitoring
 						}
 
 						IRemoteHubMonitoringService service = ChannelFactory<IRemoteHubMonitoringService>.CreateChannel(binding, address);
-						RemoteFeatureHealth remoteHubHealth = service.HubHealth;
+						RemoteFeatureHealth remoteHubHealth;
+						try
+						{
+							remoteHubHealth = service.HubHealth;
+						}
+						finally
+						{
+							CloseChannel(service);
+						}
 
 						health = new FeatureHealth(ServicesMessageConstants.GetRemoteHubFeature(remoteHubHealth.Name, _location.DnsSafeHost),
 												   remoteHubHealth.Comment,
@@ -108,7 +116,14 @@ namespace Ixriren.Framework.Services.Monitoring
 						}
 
 						IRemoteHubMonitoringService service = ChannelFactory<IRemoteHubMonitoringService>.CreateChannel(binding, address);
-						services = service.Services;
+						try
+						{
+							services = service.Services;
+						}
+						finally
+						{
+							CloseChannel(service);
+						}
 					},
 					(e) =>
 					{
@@ -148,7 +163,14 @@ namespace Ixriren.Framework.Services.Monitoring
 					}
 
 					IRemoteHubMonitoringService remoteService = ChannelFactory<IRemoteHubMonitoringService>.CreateChannel(binding, address);
-					serviceAttributes = remoteService.GetServiceAttributes(service);
+					try
+					{
+						serviceAttributes = remoteService.GetServiceAttributes(service);
+					}
+					finally
+					{
+						CloseChannel(remoteService);
+					}
 				},
 				(e) =>
 				{
@@ -156,6 +178,39 @@ namespace Ixriren.Framework.Services.Monitoring
 				});
 
 			return serviceAttributes;
+		}
+
+		/// <summary>
+		/// Closes the given channel, aborting it when it cannot be closed cleanly.
+		/// </summary>
+		/// <param name="service">Channel to be closed.</param>
+		private static void CloseChannel(object service)
+		{
+			IClientChannel channel = service as IClientChannel;
+			if (channel == null)
+			{
+				return;
+			}
+
+			try
+			{
+				if (channel.State == CommunicationState.Faulted)
+				{
+					channel.Abort();
+				}
+				else
+				{
+					channel.Close();
+				}
+			}
+			catch (CommunicationException)
+			{
+				channel.Abort();
+			}
+			catch (TimeoutException)
+			{
+				channel.Abort();
+			}
 		}
 	}
 }
