@@ -39,7 +39,7 @@ namespace Ixriren.Framework.Tools
         internal ArithmeticFormula(IArithmeticExpression expression, params Type[] libraries)
         {
             ArithmeticExpression = expression;
-            // Names come out in first-appearance order with exact-case de-duplication; this order
+            // Names come out in first-appearance order with case-insensitive de-duplication; this order
             // fixes the lambda's parameter order.
             RequiredParameterNames = ParameterExtractor.ExtractParameterNames(ArithmeticExpression);
             // Every variable is typed decimal, so numeric constants and functions must also
@@ -116,8 +116,7 @@ namespace Ixriren.Framework.Tools
         {
             /// <summary>
             /// Case-insensitive lookup, so "Rate" and "rate" in one formula bind to the same
-            /// parameter. If two extracted names differ only by case, ToDictionary throws on the
-            /// duplicate key.
+            /// parameter.
             /// </summary>
             private IDictionary<string, ParameterExpression> Parameters { get; set; }
             /// <summary>
@@ -248,8 +247,8 @@ namespace Ixriren.Framework.Tools
 
             private void AddParameter(string name)
             {
-                // Contains is case-sensitive, so "X" and "x" are both added here.
-                if (!Parameters.Contains(name))
+                // Contains ignores case, so "X" and "x" are added once, under the first spelling.
+                if (!Parameters.Contains(name, StringComparer.OrdinalIgnoreCase))
                 {
                     Parameters.Add(name);
                 }
