@@ -69,10 +69,10 @@ namespace Ixriren.Framework.Tools
 		/// Compares right and lefts week data operands. This method is the equal operator.
 		/// </devdoc>
 		public static bool operator ==(WeekData first, WeekData second) {
-            // A null left operand always gives false, even when the right operand is null too. A
+            // A null left operand gives true only when the right operand is null too. A
             // null right operand reaches Equals, which returns false.
             if ((object)first == null)
-                return false;
+                return (object)second == null;
 			return first.Equals(second);
 		}
 
@@ -83,10 +83,10 @@ namespace Ixriren.Framework.Tools
 		/// Compares right and lefts week data operands. This method is the different operator.
 		/// </devdoc>
 		public static bool operator !=(WeekData first, WeekData second) {
-            // A null left operand gives false here as well, so == and != both return false when
-            // the left side is null.
+            // A null left operand gives true only when the right operand is not null, so != is
+            // always the opposite of ==.
             if ((object)first == null)
-                return false;
+                return (object)second != null;
 			return !first.Equals(second);
 		}
 
