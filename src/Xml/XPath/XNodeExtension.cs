@@ -159,7 +159,7 @@ namespace Ixriren.Framework.Xml.XPath
 			object result = value;
 			if (type.Equals(typeof(bool)))
 			{
-				result = XmlConvert.ToBoolean(value.ToString());
+				result = value is bool ? value : XmlConvert.ToBoolean(value.ToString());
 			}
 			else if (type.Equals(typeof(byte)))
 			{
@@ -184,11 +184,11 @@ namespace Ixriren.Framework.Xml.XPath
 			}
 			else if (type.Equals(typeof(decimal)))
 			{
-				result = XmlConvert.ToDecimal(value.ToString());
+				result = value is double ? value : XmlConvert.ToDecimal(value.ToString());
 			}
 			else if (type.Equals(typeof(double)))
 			{
-				result = XmlConvert.ToDouble(value.ToString());
+				result = value is double ? value : XmlConvert.ToDouble(value.ToString());
 			}
 			else if (type.Equals(typeof(short)))
 			{
@@ -208,7 +208,7 @@ namespace Ixriren.Framework.Xml.XPath
 			}
 			else if (type.Equals(typeof(float)))
 			{
-				result = XmlConvert.ToSingle(value.ToString());
+				result = value is double ? value : XmlConvert.ToSingle(value.ToString());
 			}
 			else if (type.Equals(typeof(string)))
 			{
