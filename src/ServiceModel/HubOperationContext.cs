@@ -299,8 +299,8 @@ namespace Ixriren.Framework.ServiceModel
                                              .FirstOrDefault();                                                                                        // On ne récupère que la première chaîne trouvée
                     if (paramWanted != null)
                     {
-                        // Only the text after the last '=' is kept, so "id=a=b" yields "b".
-                        string id = paramWanted.Split('=').LastOrDefault(); // Si une chaîne commençant par le paramètre voulu est trouvée, on la sépare à l'égalité et on récupère la dernière partie
+                        // The text after the first '=' is kept, so "id=a=b" yields "a=b".
+                        string id = paramWanted.Split(new[] { '=' }, 2).LastOrDefault(); // Si une chaîne commençant par le paramètre voulu est trouvée, on la sépare à l'égalité et on récupère la dernière partie
                         object typedId = System.ComponentModel.TypeDescriptor.GetConverter(attribute.ParameterType).ConvertFromInvariantString(id);
                         return attribute.InitializeContext.DynamicInvoke(new object[] { typedId });
                     }
