@@ -352,7 +352,7 @@ namespace Ixriren.Framework.Linq
         /// <param name="secondKeySelector">Expression contenant un accesseur sur la donnée que représente la clé primaire pour la deuxième table</param>
         /// <param name="resultSelector">Expression projetant les résultats obtenus après la jointure externe</param>
         /// <returns>
-        /// L'union des résultats de la jointure externe de gauche et de la jointure externe de droite
+        /// Les résultats de la jointure externe de gauche, suivis des éléments de la deuxième table sans relation
         /// </returns>
         [SuppressMessage(
             "Microsoft.Design",
@@ -365,14 +365,24 @@ namespace Ixriren.Framework.Linq
             Expression<Func<TSecond, TKey>> secondKeySelector,
             Expression<Func<TSource, TSecond, TResult>> resultSelector)
         {
-            // Union removes duplicates, so a matched pair produced by both the left join and the
-            // right join appears only once. It also merges identical rows that come from different
-            // source records.
+            Check.ArgumentNotNull(resultSelector, "resultSelector");
+
+            // The left join gives every matched pair and every unmatched source element once; the
+            // elements of second without a match follow, projected with default(TSource) as the
+            // left value, so no row is repeated or collapsed.
+            var sj = Expression.Parameter(typeof(SideJoin<TSecond, TSource>), "sj");
+            var unmatched = Expression.Lambda<Func<SideJoin<TSecond, TSource>, TResult>>(
+                resultSelector.Body
+                    .ReplaceParameter(resultSelector.Parameters.First(), Expression.Default(typeof(TSource)))
+                    .ReplaceParameter(resultSelector.Parameters.Last(), Expression.Property(sj, "Source")),
+                sj);
             return
                 source
                 .LeftJoin(second, sourceKeySelector, secondKeySelector, resultSelector)
-                .Union<TResult>(
-                    source.RightJoin(second, sourceKeySelector, secondKeySelector, resultSelector));
+                .Concat(
+                    second.GroupJoin(source, secondKeySelector, sourceKeySelector, (s, l) => new SideJoin<TSecond, TSource> { Source = s, Joined = l })
+                    .Where(g => !g.Joined.Any())
+                    .Select(unmatched));
         }
 
         /// <summary>
