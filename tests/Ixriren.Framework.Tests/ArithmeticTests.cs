@@ -28,6 +28,7 @@ namespace Ixriren.Framework.Tests
             var formula = ArithmeticFormula.Parse("(1+2)*[x] + @Max(1,7)+@Abs(-3) + @Twice([x])", typeof(Library));
             Assert.Equal(new[] { "x" }, formula.RequiredParameterNames);
             Assert.Equal(4m * 3 + 10 + 8, formula.Evaluate(new Dictionary<string, decimal> { { "x", 4 } }));
+            Assert.Equal(8m, Evaluate("[x] + [X]", 4));
         }
 
         [Theory]

@@ -13,6 +13,9 @@ namespace Ixriren.Framework.Tests
         public void DateToWeekGivesIsoWeeksByDefault()
         {
             Assert.Equal(new WeekData(2020, 53, 5), DateHelper.DateToWeek(new DateTime(2021, 1, 1)));
+            WeekData none = null;
+            Assert.True(none == null);
+            Assert.True(none != DateHelper.DateToWeek(new DateTime(2021, 1, 1)));
             int year;
             Assert.Equal(1, DateHelper.WeekNumber(new DateTime(2019, 12, 30), out year));
             Assert.Equal(2020, year);

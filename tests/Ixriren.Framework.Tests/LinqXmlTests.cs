@@ -35,6 +35,10 @@ namespace Ixriren.Framework.Tests
             Assert.Equal(new[] { "2-2", "0-3" }, left.RightJoin(right, l => l, int.Parse, (l, r) => l + "-" + r));
             Assert.Equal(new[] { "1-", "2-2", "0-3" }, left.FullJoin(right, l => l, int.Parse, (l, r) => l + "-" + r));
             Assert.Equal(new[] { "1-", "2-2", "0-3" }, left.AsQueryable().FullJoin(right.AsQueryable(), l => l, r => int.Parse(r), (l, r) => l + "-" + r));
+            // A repeated key keeps its equal rows, and a result without value equality is not doubled.
+            var repeated = new[] { 1, 2, 2 };
+            Assert.Equal(new[] { "1-", "2-2", "2-2", "0-3" }, repeated.FullJoin(right, l => l, int.Parse, (l, r) => l + "-" + r));
+            Assert.Equal(4, repeated.AsQueryable().FullJoin(right.AsQueryable(), l => l, r => int.Parse(r), (l, r) => new object[] { l, r }).Count());
         }
 
         [Fact]
@@ -103,6 +107,7 @@ namespace Ixriren.Framework.Tests
             var element = XElement.Parse("<root count='3' color='Blue'><n>1</n><n>2</n><d>2020-01-02T03:04:05</d></root>");
             Assert.Equal(new[] { 1, 2 }, element.XPathSelectValues<int>("n"));
             Assert.Equal(3m, element.XPathSelectValue<decimal>("count(n) + 1"));
+            Assert.True(element.XPathSelectValue<bool>("count(n) = 2"));
             Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), element.XPathSelectValue<DateTime>("d"));
             Assert.Equal(3, element.XPathSelectValue<int>("@count"));
             Assert.Equal(0, element.XPathSelectValue<int>("missing"));
