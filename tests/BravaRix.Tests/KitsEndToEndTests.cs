@@ -14,7 +14,7 @@ using Xunit;
 namespace Ixriren.MsiDownloader.Tests
 {
     /// <summary>
-    /// P2 download, P3 install with the standalone installer and P5 launch, end to end: the
+    /// Download, install with the standalone installer and launch, end to end: the
     /// program's hub and presenter, started as the window starts them, against the kits server
     /// and the installer stand-ins. The options carry LOGIN/DOMAIN/PASSWORD: this process has no
     /// BravaRix.exe.config, and Mono's WCF cannot send the default Windows credentials.

@@ -19,7 +19,7 @@ using Xunit;
 namespace Ixriren.MsiDownloader.Tests
 {
     /// <summary>
-    /// P1: the program's start through its own test hooks (command line, or settings decoded from
+    /// The program's start through its own test hooks (command line, or settings decoded from
     /// a renamed exe, usage box on bad input), and the option rules it rests on.
     /// </summary>
     [Collection(BravaRixCollection.NAME)]

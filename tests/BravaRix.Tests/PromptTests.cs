@@ -21,7 +21,7 @@ using Xunit;
 namespace Ixriren.MsiDownloader.Tests
 {
     /// <summary>
-    /// P6 and P7: the prompts the program shows while its download step talks to a server, the
+    /// The credential and certificate prompts the program shows while its download step talks to a server, the
     /// program started by Program.Main through its test hooks; a timer of the window's thread
     /// answers them as a user would.
     /// </summary>

@@ -24,7 +24,7 @@ using Xunit;
 namespace Ixriren.MsiDownloader.Tests
 {
     /// <summary>
-    /// P4, install through the MSI installer service, end to end: the program (its presenter, or
+    /// Install through the MSI installer service, end to end: the program (its presenter, or
     /// its window for Cancel) against the kits server and the installer service stand-ins. The
     /// program calls the service on its fixed address, localhost:8086 (MsiInstallerConstants):
     /// each test needs that port free, and stops every service it started or had deployed.

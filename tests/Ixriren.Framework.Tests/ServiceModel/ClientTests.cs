@@ -199,7 +199,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
     }
 
     /// <summary>
-    /// L9: the WCF client side (channel provider, authentication retry, typed proxies) of a hub,
+    /// The WCF client side (channel provider, authentication retry, typed proxies) of a hub,
     /// against the calculator hosted on 127.0.0.1.
     /// </summary>
     [Collection("WCF")]

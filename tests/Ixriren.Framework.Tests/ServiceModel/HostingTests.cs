@@ -10,7 +10,7 @@ using Xunit;
 namespace Ixriren.Framework.Tests.ServiceModel
 {
     /// <summary>
-    /// L10: a hub's service hosted by HubServiceHost on 127.0.0.1, over BasicHttpBinding (SOAP) or
+    /// A hub's service hosted by HubServiceHost on 127.0.0.1, over BasicHttpBinding (SOAP) or
     /// WebHttpBinding (REST). The WCF test classes run one at a time (collection "WCF"): Mono's
     /// WCF takes seconds to warm up.
     /// </summary>

@@ -21,7 +21,7 @@ namespace Ixriren.Framework.Tests.ServiceModel
     }
 
     /// <summary>
-    /// L8: a hub's monitoring service exposed over http on 127.0.0.1, read back remotely.
+    /// A hub's monitoring service exposed over http on 127.0.0.1, read back remotely.
     /// </summary>
     [Collection("WCF")]
     public class RemoteMonitoringTests : IDisposable
