@@ -34,17 +34,17 @@ namespace Ixriren.Framework.Configuration
 
             if (combined != null)
             {
-                IEnumerable<XElement> dst =
+                IEnumerable<XElement> configSections =
                     from configSection in combined.Elements()
                     where configSection.Name == "configSections"
                     select configSection;
-                IEnumerable<XElement> sources =
+                IEnumerable<XElement> otherSections =
                     from configSection in combined.Elements()
                     where configSection.Name != "configSections"
                     select configSection;
                 // configSections is moved to the front because System.Configuration expects it to
                 // be the first child of the configuration root.
-                return new XElement(combined.Name, dst, sources);
+                return new XElement(combined.Name, configSections, otherSections);
             }
             else
             {
@@ -182,7 +182,7 @@ namespace Ixriren.Framework.Configuration
                     {
                         // Attribute values are joined in document order, so the same attributes
                         // written in another order do not match.
-                        compare = string.Compare(GetHashcodeForXAttributes(x.Attributes()), GetHashcodeForXAttributes(y.Attributes()), StringComparison.Ordinal);
+                        compare = string.Compare(JoinAttributeValues(x.Attributes()), JoinAttributeValues(y.Attributes()), StringComparison.Ordinal);
                     }
 
                     return compare;
@@ -200,7 +200,7 @@ namespace Ixriren.Framework.Configuration
             /// Joins the values with "/" so that values split differently give different keys, for
             /// example "a/bc/" and "ab/c/".
             /// </summary>
-            private static string GetHashcodeForXAttributes(IEnumerable<XAttribute> attribute)
+            private static string JoinAttributeValues(IEnumerable<XAttribute> attribute)
             {
                 StringBuilder sb = new StringBuilder();
 

@@ -22,18 +22,18 @@ namespace Ixriren.Framework.Configuration
             Check.ArgumentNotNull(element, "element");
             // The XPath starts with "//", so it searches the whole document from its root, not
             // just this element.
-            foreach (var section in from XElement section in (IEnumerable)element.XPathEvaluate("//section[@type]")
+            foreach (var typeAttribute in from XElement section in (IEnumerable)element.XPathEvaluate("//section[@type]")
                                     let attribut = section.Attribute("type")
                                     where attribut != null && attribut.Value != null
                                     select attribut)
             {
-                var splittedType = section.Value.Split(',');
+                var splittedType = typeAttribute.Value.Split(',');
                 // Only types with more than two comma parts whose first part starts with
                 // "ixriren" are trimmed, e.g. "Ixriren.A, Ixriren.B, Version=1.0" becomes
                 // "Ixriren.A, Ixriren.B".
                 if (splittedType.Count<String>() > 2 && splittedType.First<String>().StartsWith("ixriren", StringComparison.OrdinalIgnoreCase))
                 {
-                    section.Value = splittedType.Take(2).Aggregate((x, y) => x + "," + y);
+                    typeAttribute.Value = splittedType.Take(2).Aggregate((x, y) => x + "," + y);
                 }
             }
         }

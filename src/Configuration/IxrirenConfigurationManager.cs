@@ -212,8 +212,8 @@ namespace Ixriren.Framework.Configuration
                 filePaths.Add(config.FilePath);
             }
 
-            IConfigurationViewProvider dirProvider = new ConfigurationViewFileProvider(filePaths.ToArray());
-            var fileReader = new ConfigurationDirectoryReader(dirProvider);
+            IConfigurationViewProvider fileProvider = new ConfigurationViewFileProvider(filePaths.ToArray());
+            var fileReader = new ConfigurationDirectoryReader(fileProvider);
             this._configuration = fileReader.ReadConfiguration();
 
             // The per-directory merge files are temporary and are deleted once the combined

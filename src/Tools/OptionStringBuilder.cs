@@ -174,17 +174,17 @@ namespace Ixriren.Framework.Tools {
 			var result = new StringBuilder();
 			// The flag becomes true after the first option, so ';' separates options but never
 			// leads or trails.
-			bool isFirstOption = false;
+			bool hasPreviousOption = false;
 
 			// Options are written in the dictionary's enumeration order, which is not guaranteed
 			// to be insertion order. With no options the result is an empty string.
 			foreach (string key in _options.Keys) {
-				if (isFirstOption)
+				if (hasPreviousOption)
 					result.Append(";");
                 result.Append(_options[key].Key);
                 result.Append("=");
                 result.Append(_options[key].Value);
-				isFirstOption = true;
+				hasPreviousOption = true;
 			}
 
 			return result.ToString();

@@ -129,10 +129,10 @@ namespace Ixriren.Framework.Collections.Caches
 
                 // Miss path: the inner cache calls the loader and stores the result. On failure
                 // loadedValue is null, so the cast yields default(T) and false is returned.
-                var outValue = this._lazyCache.TryGet(key, out var loadedValue);
+                var found = this._lazyCache.TryGet(key, out var loadedValue);
                 {
                     value = (T)loadedValue;
-                    return outValue;
+                    return found;
                 }
             }
         }
