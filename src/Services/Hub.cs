@@ -143,9 +143,9 @@ namespace Ixriren.Framework.Services
 
         private object StartServiceIfNeeded(ServiceInstanceDefinition svcInstance)
         {
-            var me = svcInstance.CreateInstance(this);
+            var instance = svcInstance.CreateInstance(this);
 
-            var svc = me as IBasicApplicationService;
+            var svc = instance as IBasicApplicationService;
             // Double-checked so that already started services skip the lock. A single lock
             // serialises the start of every service in the hub, including starts nested inside
             // another service's Start.
@@ -194,7 +194,7 @@ namespace Ixriren.Framework.Services
             // Set for every resolved instance, including ones that do not implement
             // IBasicApplicationService.
             svcInstance.Loaded = true;
-            return me;
+            return instance;
         }
         #endregion
 
@@ -622,10 +622,10 @@ namespace Ixriren.Framework.Services
                     // The log service must be registered and started before the autostart
                     // services, because StartAutoStartServices and StartServiceIfNeeded write
                     // through Log.
-                    LogService l_Ls = new LogService();
-                    ServiceInstanceDefinition logSvcDef = CreateServiceInstanceDefinition<ILogService>(this, l_Ls, true);
+                    LogService logService = new LogService();
+                    ServiceInstanceDefinition logSvcDef = CreateServiceInstanceDefinition<ILogService>(this, logService, true);
                     RegisterInstanceService(logSvcDef.RegisterAs, logSvcDef);
-                    ((IBasicApplicationService)l_Ls).Start(this);
+                    ((IBasicApplicationService)logService).Start(this);
                     StartAutoStartServices();
                 }
                 finally
@@ -894,10 +894,10 @@ namespace Ixriren.Framework.Services
         private static string[] GetDescription(ServiceInstanceDefinition svc)
         {
             string[] toReturn = new string[2];
-            object variable = null;
+            object instance = null;
             try
             {
-                variable = svc.ActualInstance;
+                instance = svc.ActualInstance;
             }
             catch (CbpException ex)
             {
@@ -905,9 +905,9 @@ namespace Ixriren.Framework.Services
                 toReturn[1] = toReturn[0];
             }
 
-            if (variable != null)
+            if (instance != null)
             {
-                var desc = variable.GetType()
+                var desc = instance.GetType()
                             .Attributes<ServiceDescriptionAttribute>(true)
                             .FirstOrDefault();
 
@@ -918,7 +918,7 @@ namespace Ixriren.Framework.Services
 
                 // Dependencies come out as full type names joined by ';', and empty when there are
                 // none.
-                toReturn[1] = string.Join(";", variable.GetType()
+                toReturn[1] = string.Join(";", instance.GetType()
                              .Attributes<ServiceDependencyAttribute>(true)
                              .Select(sda => sda.Dependency.FullName));
             }

@@ -49,7 +49,7 @@ namespace Ixriren.Framework.Services.Configurator
             HeaderFilter = headerFilter;
             // A no-op log source stands in when none is given, so the code below needs no null
             // checks.
-            LogSource = logSource ?? new FooLogSource();
+            LogSource = logSource ?? new NullLogSource();
         }
 
         #endregion
@@ -179,12 +179,12 @@ namespace Ixriren.Framework.Services.Configurator
         }
 
         #endregion
-        #region FooLogSource
+        #region NullLogSource
 
         /// <summary>
         /// Log source that logs nothing and reports every level as disabled.
         /// </summary>
-        private class FooLogSource : ILogSource
+        private class NullLogSource : ILogSource
         {
             #region ILogSource Members
 

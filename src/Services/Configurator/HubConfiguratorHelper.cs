@@ -25,11 +25,11 @@ namespace Ixriren.Framework.Services.Configurator
 		{
 			// Single throws if a type carries the attribute zero or several times; callers only
 			// pass types already checked for the attribute.
-			var firstOrDefault = (from ca in serviceFactory.GetCustomAttributesData()
+			var contractType = (from ca in serviceFactory.GetCustomAttributesData()
 								  where ca.ToString().StartsWith("[" + s_serviceFactoryAttribute.FullName, StringComparison.Ordinal)
 								  select ca).Single().ConstructorArguments.First().Value as Type;
 
-			return firstOrDefault.FullName;
+			return contractType.FullName;
 		}
 
 		// note: same as MonoCecil version, but can't easily refactor to use single-base types

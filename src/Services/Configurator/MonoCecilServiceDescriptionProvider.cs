@@ -35,7 +35,7 @@ namespace Ixriren.Framework.Services.Configurator
 			this.HeaderFilter = headerFilter;
 
 			// A do-nothing log source lets the rest of the code log without checking for null.
-			this.LogSource = logSource ?? new FooLogSource();
+			this.LogSource = logSource ?? new NullLogSource();
 
 			if (!string.IsNullOrEmpty(servicesPath))
 			{
@@ -173,12 +173,12 @@ namespace Ixriren.Framework.Services.Configurator
 
 		public string HeaderFilter { get; private set; }
 
-		#region FooLogSource
+		#region NullLogSource
 
 		/// <summary>
 		/// Empty class - use when no logging is available.
 		/// </summary>
-		private class FooLogSource : ILogSource
+		private class NullLogSource : ILogSource
 		{
 			public string Code
 			{

@@ -44,10 +44,10 @@ namespace Ixriren.Framework.Services.EventBroker
 		{
 			// With no subscriber ever requested for this type, no subject exists and the event is
 			// dropped.
-			IDisposable @object;
-			if (_subjects.TryGetValue(typeof(TEvent), out @object))
+			IDisposable subject;
+			if (_subjects.TryGetValue(typeof(TEvent), out subject))
 			{
-				((ISubject<TEvent>)@object).OnNext(@event);
+				((ISubject<TEvent>)subject).OnNext(@event);
 			}
 		}
 

@@ -97,7 +97,7 @@ namespace Ixriren.Framework.Services.Extensibility
 
 					// The resolver must know every folder before reading assemblies, so base types
 					// and interfaces in sibling assemblies can be resolved later.
-					directories.ToArray().ForEach((x, i) => ((MyResolver)_readerParameters.AssemblyResolver).AddSearchDirectory(x));
+					directories.ToArray().ForEach((x, i) => ((ExtensionAssemblyResolver)_readerParameters.AssemblyResolver).AddSearchDirectory(x));
 
 					foreach (var assemblyPath in directories
 						.SelectMany(DirectoryHelper.EnumerateAssemblies))
@@ -147,7 +147,7 @@ namespace Ixriren.Framework.Services.Extensibility
 			return type != null && type.BaseType != null && (type.BaseType.FullName.Equals(typeFullName) || HasBaseType(type.BaseType.Resolve(), typeFullName));
 		}
 
-		private class MyResolver : DefaultAssemblyResolver
+		private class ExtensionAssemblyResolver : DefaultAssemblyResolver
 		{
 			public override AssemblyDefinition Resolve(AssemblyNameReference name)
 			{
@@ -179,7 +179,7 @@ namespace Ixriren.Framework.Services.Extensibility
 
 		private readonly ReaderParameters _readerParameters = new ReaderParameters
 		{
-			AssemblyResolver = new MyResolver()
+			AssemblyResolver = new ExtensionAssemblyResolver()
 		};
 	}
 }
