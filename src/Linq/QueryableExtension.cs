@@ -427,13 +427,13 @@ namespace Ixriren.Framework.Linq
 
             // SideJoin carries the left item alongside its group, so the projection reads the left
             // value through sj.Source once the group has been flattened.
-            var sborp0 = Expression.Parameter(typeof(SideJoin<TSource, TSecond>), "sj");
-            var sborpChild = typeof(SideJoin<TSource, TSecond>).GetProperty("Source");
+            var sideJoinParameter = Expression.Parameter(typeof(SideJoin<TSource, TSecond>), "sj");
+            var sourceProperty = typeof(SideJoin<TSource, TSecond>).GetProperty("Source");
             // Only the first parameter is rewritten; the right item keeps its original parameter
             // and becomes the second argument of SelectMany's result selector.
-            var sborp = Expression.Lambda<Func<SideJoin<TSource, TSecond>, TSecond, TResult>>(
-                resultSelector.Body.ReplaceParameter(rsp0, Expression.MakeMemberAccess(sborp0, sborpChild)),
-                sborp0,
+            var sideJoinResultSelector = Expression.Lambda<Func<SideJoin<TSource, TSecond>, TSecond, TResult>>(
+                resultSelector.Body.ReplaceParameter(rsp0, Expression.MakeMemberAccess(sideJoinParameter, sourceProperty)),
+                sideJoinParameter,
                 rsp1);
 
             var sourceParameter = Expression.Parameter(typeof(TSource), "s");
@@ -456,7 +456,7 @@ namespace Ixriren.Framework.Linq
                     joinedParameter))
                 .SelectMany<SideJoin<TSource, TSecond>, TSecond, TResult>(
                 (Expression<Func<SideJoin<TSource, TSecond>, IEnumerable<TSecond>>>)(g => g.Joined.DefaultIfEmpty()),
-                sborp);
+                sideJoinResultSelector);
         }
 
         /// <summary>
@@ -498,14 +498,14 @@ namespace Ixriren.Framework.Linq
 
             // This mirrors LeftJoin with the roles swapped: the right-hand item is held in Source,
             // and the left item comes from the group.
-            var sborp0 = Expression.Parameter(typeof(SideJoin<TSecond, TSource>), "sj");
-            var sborpChild = typeof(SideJoin<TSecond, TSource>).GetProperty("Source");
+            var sideJoinParameter = Expression.Parameter(typeof(SideJoin<TSecond, TSource>), "sj");
+            var sourceProperty = typeof(SideJoin<TSecond, TSource>).GetProperty("Source");
             // Here the last parameter is the one rewritten to sj.Source, and rsp0 stays as
             // SelectMany's second argument, so resultSelector still receives (left, right) in its
             // declared order.
-            var sborp = Expression.Lambda<Func<SideJoin<TSecond, TSource>, TSource, TResult>>(
-                resultSelector.Body.ReplaceParameter(rsp1, Expression.MakeMemberAccess(sborp0, sborpChild)),
-                sborp0,
+            var sideJoinResultSelector = Expression.Lambda<Func<SideJoin<TSecond, TSource>, TSource, TResult>>(
+                resultSelector.Body.ReplaceParameter(rsp1, Expression.MakeMemberAccess(sideJoinParameter, sourceProperty)),
+                sideJoinParameter,
                 rsp0);
 
             var secondParameter = Expression.Parameter(typeof(TSecond), "s");
@@ -527,7 +527,7 @@ namespace Ixriren.Framework.Linq
                     joinedParameter))
                 .SelectMany<SideJoin<TSecond, TSource>, TSource, TResult>(
                 (Expression<Func<SideJoin<TSecond, TSource>, IEnumerable<TSource>>>)(g => g.Joined.DefaultIfEmpty()),
-                sborp);
+                sideJoinResultSelector);
         }
     }
 }

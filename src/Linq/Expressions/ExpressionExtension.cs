@@ -30,14 +30,14 @@ namespace Ixriren.Framework.Linq.Expressions
             Check.ArgumentNotNull(merge, "merge");
 
             // Adapt right parameters with left
-            var paremeterMap = left.Parameters
-                .Select((f, i) => new { s = f, f = right.Parameters[i] })
-                .ToDictionary(p => p.f, p => (Expression)p.s);
+            var parameterMap = left.Parameters
+                .Select((leftParameter, i) => new { Left = leftParameter, Right = right.Parameters[i] })
+                .ToDictionary(p => p.Right, p => (Expression)p.Left);
             // Each parameter of right is mapped to the parameter of left at the same index, so
             // both bodies end up reading one shared set of parameters. Lambda parameters are
             // matched by reference, not by name, so without this step the merged body would refer
             // to right's parameters, which the new lambda does not declare.
-            var bodyRight = right.Body.ReplaceParameters(paremeterMap);
+            var bodyRight = right.Body.ReplaceParameters(parameterMap);
 
             // The result keeps left's parameter list, so it has the same delegate signature as
             // left.

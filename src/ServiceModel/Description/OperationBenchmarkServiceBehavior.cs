@@ -33,9 +33,9 @@ namespace Ixriren.Framework.ServiceModel.Description
 		    Check.CheckIsNotNull(serviceDescription, () => Check.ThrowNull("serviceDescription"));
 		    // The instance joins each endpoint lacking it. Its endpoint-level
 		    // ApplyDispatchBehavior is what installs the inspector.
-		    foreach (var endpointDispatcher in serviceDescription.Endpoints.Where(e => !e.Behaviors.OfType<OperationBenchmarkServiceBehavior>().Any()))
+		    foreach (var endpoint in serviceDescription.Endpoints.Where(e => !e.Behaviors.OfType<OperationBenchmarkServiceBehavior>().Any()))
 			{
-				endpointDispatcher.Behaviors.Add(this);
+				endpoint.Behaviors.Add(this);
 			}
 		}
 		/// <summary>

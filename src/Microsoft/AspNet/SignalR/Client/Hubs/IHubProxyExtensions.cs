@@ -13,7 +13,7 @@ namespace Microsoft.AspNet.SignalR.Client.Hubs
         /// Every public method of T, inherited ones included, is bound to the hub event of the same
         /// name; a method with more than three parameters throws NotSupportedException.
         /// </summary>
-        public static void OnInterface<T>(this IHubProxy installerHub, T notifiedObject)
+        public static void OnInterface<T>(this IHubProxy hubProxy, T notifiedObject)
             where T:class
         {
             MethodInfo[] methods = typeof(T).GetMethods();
@@ -26,17 +26,17 @@ namespace Microsoft.AspNet.SignalR.Client.Hubs
                 case 0:
                     // The lambdas capture the loop variable, which is safe here because foreach
                     // gives each iteration its own method and parameters variables.
-                    installerHub.On(method.Name, () => method.Invoke(notifiedObject, null));
+                    hubProxy.On(method.Name, () => method.Invoke(notifiedObject, null));
                     break;
                 case 1:
-                    installerHub.On(method.Name, (object p) => 
+                    hubProxy.On(method.Name, (object p) => 
                         {
                             object o = TypeParameter(p, parameters[0]);
                             method.Invoke(notifiedObject, new object[] {o});
                         });
                     break;
                 case 2:
-                    installerHub.On(method.Name, (object p1, object p2) =>
+                    hubProxy.On(method.Name, (object p1, object p2) =>
                         {
                             object o1 = TypeParameter(p1, parameters[0]);
                             object o2 = TypeParameter(p2, parameters[1]);
@@ -44,7 +44,7 @@ namespace Microsoft.AspNet.SignalR.Client.Hubs
                         });
                     break;
                 case 3:
-                    installerHub.On(method.Name, (object p1, object p2, object p3) =>
+                    hubProxy.On(method.Name, (object p1, object p2, object p3) =>
                         {
                             object o1 = TypeParameter(p1, parameters[0]);
                             object o2 = TypeParameter(p2, parameters[1]);
