@@ -37,13 +37,13 @@ namespace Ixriren.MsiDownloader
                 progression.ReportDownload();
             }
             // Same steps as the product download, but for the configuration of productId.
-            using (var url = kitsProviderService.GetKitConfiguration(productId))
+            using (var configurationStream = kitsProviderService.GetKitConfiguration(productId))
             {
                 using (var file = File.Create(configurationTargetPath))
                 {
                     // The configuration's size is not known here, so 0 is passed and the shared
                     // ProductConfiguration text serves as the label.
-                    url.CopyToWithProgress(file, progression, MsiDownloaderMessageConstants.ProductConfiguration, 0L);
+                    configurationStream.CopyToWithProgress(file, progression, MsiDownloaderMessageConstants.ProductConfiguration, 0L);
                 }
             }
         }

@@ -300,9 +300,9 @@ namespace Ixriren.MsiDownloader
                 // The first character of the file name serves as the separator. Everything after
                 // its last occurrence, such as the extension, is cut off before decoding, so a
                 // name shorter than one character would throw here.
-                var lastSeparator = exeName.First();
-                exeName = exeName.Substring(0, exeName.LastIndexOf(lastSeparator) + 1);
-                wellFormed = KitInstallerHelper.TryDecodeKitPath(exeName, lastSeparator, out downloaderOptions, out productId, out host, out port, out appPath);
+                var separator = exeName.First();
+                exeName = exeName.Substring(0, exeName.LastIndexOf(separator) + 1);
+                wellFormed = KitInstallerHelper.TryDecodeKitPath(exeName, separator, out downloaderOptions, out productId, out host, out port, out appPath);
             }
 
             if (wellFormed)
