@@ -55,7 +55,7 @@ namespace Ixriren.Framework.Security.Cryptography
         public static void GenerateKey(String keyIdentifier, Int32 keyLength, Boolean machineStore)
         {
             // The key is created as an exchange key. The encrypt, decrypt and export paths below
-            // open KeyNumber 1, which is the exchange slot, so both must stay in line.
+            // open the exchange slot too, so both must stay in line.
             Rsa.GenerateKey(RsaCrypto.IXRIREN_CRYPTO_CONTAINERS, keyIdentifier, KeyNumber.Exchange, keyLength, machineStore);
         }
 
@@ -128,9 +128,8 @@ namespace Ixriren.Framework.Security.Cryptography
             // The full container name is the prefix plus the identifier, the same name GenerateKey
             // builds through Rsa.
             cspParams.KeyContainerName = RsaCrypto.IXRIREN_CRYPTO_CONTAINERS + keyIdentifier;
-            // KeyNumber 1 is the exchange key slot, matching KeyNumber.Exchange used when the key
-            // was generated.
-            cspParams.KeyNumber = 1;
+            // The exchange key slot, the one used when the key was generated.
+            cspParams.KeyNumber = (int)KeyNumber.Exchange;
             // UseExistingKey makes a missing container throw CryptographicException instead of
             // silently creating a new key. NoPrompt prevents any CSP dialog, so the call can run
             // without a user.
@@ -212,8 +211,8 @@ namespace Ixriren.Framework.Security.Cryptography
 
             // The container name must match the one built at generation, prefix included.
             cspParams.KeyContainerName = RsaCrypto.IXRIREN_CRYPTO_CONTAINERS + keyIdentifier;
-            // KeyNumber 1 selects the exchange key slot.
-            cspParams.KeyNumber = 1;
+            // The exchange key slot.
+            cspParams.KeyNumber = (int)KeyNumber.Exchange;
             // A missing container throws CryptographicException rather than a new, unrelated key
             // being created and used.
             cspParams.Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.NoPrompt;
@@ -345,7 +344,7 @@ namespace Ixriren.Framework.Security.Cryptography
 
             // The container name must match the one used to encrypt, or decryption fails.
             cspParams.KeyContainerName = RsaCrypto.IXRIREN_CRYPTO_CONTAINERS + keyIdentifier;
-            cspParams.KeyNumber = 1;
+            cspParams.KeyNumber = (int)KeyNumber.Exchange;
             // UseExistingKey stops a missing container from being replaced by a freshly generated
             // key that could never decrypt the cipher.
             cspParams.Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.NoPrompt;
