@@ -29,7 +29,7 @@ namespace Ixriren.MsiDownloader
         public MsiDownloaderForm(MsiDownloaderOptions options)
         {
             InitializeComponent();
-            ((((IApplicationServiceHost)HubFactory.GetHub("Ixriren.MsiDownloader")).GetService<ICredentialsUpdaterService>()) as CredentialsUpdaterService).SetCredentialHandler(new CredentialHandlerWrapper(this, SynchronizationContext.Current));
+            (HubFactory.GetHub("Ixriren.MsiDownloader").GetService<ICredentialsUpdaterService>() as CredentialsUpdaterService).SetCredentialHandler(new CredentialHandlerWrapper(this, SynchronizationContext.Current));
             this._kitInstallerPresenter = new MsiDownloaderPresenter(options, new MsiDownloaderProgressionWrapper(this, SynchronizationContext.Current));
         }
 

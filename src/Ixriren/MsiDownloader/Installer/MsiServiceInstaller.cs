@@ -54,7 +54,7 @@ namespace Ixriren.MsiDownloader.Installer
                Version installedVersion = null;
                ExceptionHelper.TryCatch(() =>
                {
-                  using (MsiInstallerServiceClient client = new MsiInstallerServiceClient((IInstallerProgression)null, (ISystemProgression)null))
+                  using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(null, null))
                   {
                      installedVersion = client.GetVersion();
                   }
@@ -72,7 +72,7 @@ namespace Ixriren.MsiDownloader.Installer
                {
                   string msiFile = GetMsiInstallerServiceFile(msiInstallerServiceDirectory, serviceProduct.MsiFileName);
                   DownloadMsiInstallerService(serviceProduct, msiFile, _progression);
-                  using (MsiInstallerServiceClient client = new MsiInstallerServiceClient((IInstallerProgression)null, (ISystemProgression)null))
+                  using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(null, null))
                   {
                      if (_progression != null)
                      {
@@ -108,7 +108,7 @@ namespace Ixriren.MsiDownloader.Installer
                   {
                      try
                      {
-                        using (MsiInstallerServiceClient client = new MsiInstallerServiceClient((IInstallerProgression)null, (ISystemProgression)null))
+                        using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(null, null))
                         {
                            client.GetVersion();
                         }
@@ -144,7 +144,7 @@ namespace Ixriren.MsiDownloader.Installer
       /// </summary>
       public void Install(IList<ProductDescription> msiProducts, IDictionary<string, string> msiParameters)
       {
-         using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(_installerProgression, (ISystemProgression)null))
+         using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(_installerProgression, null))
          {
             List<MsiProduct> products = new List<MsiProduct>(msiProducts.Select(p =>
             {
@@ -196,7 +196,7 @@ namespace Ixriren.MsiDownloader.Installer
       {
          get
          {
-            using (MsiInstallerServiceClient client = new MsiInstallerServiceClient((IInstallerProgression)null, (ISystemProgression)null))
+            using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(null, null))
             {
                return client.SupportsCancellation;
             }
@@ -210,7 +210,7 @@ namespace Ixriren.MsiDownloader.Installer
       {
          ExceptionHelper.TryCatch(() =>
          {
-            using (MsiInstallerServiceClient client = new MsiInstallerServiceClient((IInstallerProgression)null, (ISystemProgression)null))
+            using (MsiInstallerServiceClient client = new MsiInstallerServiceClient(null, null))
             {
                client.Cancel();
             }
@@ -227,7 +227,7 @@ namespace Ixriren.MsiDownloader.Installer
       /// </summary>
       private static ProductDescription GetMsiInstallerServiceProductDescription()
       {
-         IKitsProviderService kitsProvider = ((IApplicationServiceHost)HubFactory.GetHub(HUB_NAME)).GetService<IKitsProviderService>();
+         IKitsProviderService kitsProvider = HubFactory.GetHub(HUB_NAME).GetService<IKitsProviderService>();
          ProductDescription product = null;
          try
          {
@@ -248,7 +248,7 @@ namespace Ixriren.MsiDownloader.Installer
 
       private static void DownloadMsiInstallerService(ProductDescription msiInstallerServiceProduct, string msiTargetPath, IMsiDownloaderProgression progression)
       {
-         IKitsProviderServiceExtensions.DownloadProductMsi(((IApplicationServiceHost)HubFactory.GetHub(HUB_NAME)).GetService<IKitsProviderService>(), msiInstallerServiceProduct, msiTargetPath, progression);
+         IKitsProviderServiceExtensions.DownloadProductMsi(HubFactory.GetHub(HUB_NAME).GetService<IKitsProviderService>(), msiInstallerServiceProduct, msiTargetPath, progression);
       }
 
       /// <summary>
