@@ -33,10 +33,9 @@ namespace Ixriren.Framework
 					{
 						if (_instance == null)
 						{
-							var singletonFactory = new TSingletonFactory();
 							// If the factory throws or returns null, _instance stays null and the
 							// next access tries again.
-							_instance = singletonFactory.CreateInstance<T>();
+							_instance = new TSingletonFactory().CreateInstance<T>();
 						}
 					}
 				}

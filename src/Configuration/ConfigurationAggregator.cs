@@ -66,7 +66,7 @@ namespace Ixriren.Framework.Configuration
 
             // Union keeps the first occurrence by attribute name, so listing e2 first makes its
             // values override those of e1.
-            IEnumerable<XAttribute> attributes = e2.Attributes().Union(e1.Attributes(), comparerAttributes).Cast<XAttribute>();
+            IEnumerable<XAttribute> attributes = e2.Attributes().Union(e1.Attributes(), comparerAttributes);
             XElement[] elem1 = e1.Elements().OrderBy(x => x, comparer).ToArray();
             XElement[] elem2 = e2.Elements().OrderBy(x => x, comparer).ToArray();
             List<XNode> mergeResult = new List<XNode>();

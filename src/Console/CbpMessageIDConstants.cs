@@ -10,20 +10,17 @@ namespace Ixriren.Framework.Console
 	{
 		public static string GetConsoleMessageCode(object arg0)
 		{
-			var value = CbpMessageID.ConsoleMessageCode;
-			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+			return string.Format( CultureInfo.CurrentCulture, CbpMessageID.ConsoleMessageCode, arg0);
 		}
 		
 		public static string GetConsoleMessageException(object arg0)
 		{
-			var value = CbpMessageID.ConsoleMessageException;
-			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+			return string.Format( CultureInfo.CurrentCulture, CbpMessageID.ConsoleMessageException, arg0);
 		}
 		
 		public static string GetConsoleMessageExceptionAction(object arg0)
 		{
-			var value = CbpMessageID.ConsoleMessageExceptionAction;
-			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+			return string.Format( CultureInfo.CurrentCulture, CbpMessageID.ConsoleMessageExceptionAction, arg0);
 		}
 		
 		public static string ConsoleMessageExceptionStack
@@ -36,8 +33,7 @@ namespace Ixriren.Framework.Console
 		
 		public static string GetConsoleMessageExceptionToDo(object arg0)
 		{
-			var value = CbpMessageID.ConsoleMessageExceptionToDo;
-			return string.Format( CultureInfo.CurrentCulture, value, arg0);
+			return string.Format( CultureInfo.CurrentCulture, CbpMessageID.ConsoleMessageExceptionToDo, arg0);
 		}
 		
 	}

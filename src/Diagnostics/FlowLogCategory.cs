@@ -152,7 +152,7 @@ namespace Ixriren.Framework.Diagnostics
         /// </summary>
         public void Log(LogLevel level, string logMessage)
         {
-            base.Log(new LogLevel?(level), logMessage);
+            base.Log(level, logMessage);
         }
         #endregion
         #endregion

@@ -82,7 +82,7 @@ namespace Ixriren.Framework.Diagnostics
             if (this.ShouldLog(this.ScopeLogLevel))
             {
                 // .Value is safe here: ShouldLog returns false when the level is null.
-                this.Log(new LogLevel?(this.ScopeLogLevel.Value), EnterMessage);
+                this.Log(this.ScopeLogLevel.Value, EnterMessage);
             }
         }
         #endregion
@@ -117,7 +117,7 @@ namespace Ixriren.Framework.Diagnostics
         {
             if(this.ShouldLog(this.ScopeLogLevel))
             {
-                this.Log(new LogLevel?(this.ScopeLogLevel.Value), this.ExitMessage);
+                this.Log(this.ScopeLogLevel.Value, this.ExitMessage);
             }
         }
         #endregion

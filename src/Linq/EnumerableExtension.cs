@@ -294,8 +294,7 @@ namespace Ixriren.Framework.Linq
         {
           // The index counts only the emitted pairs and starts at 0, so it matches the position in
           // the result.
-          int currentIndex = index++;
-          yield return resultSelector(currentIndex, firstEnumerator.Current, secondEnumerator.Current);
+          yield return resultSelector(index++, firstEnumerator.Current, secondEnumerator.Current);
         }
       }
     }

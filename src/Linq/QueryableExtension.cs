@@ -455,7 +455,7 @@ namespace Ixriren.Framework.Linq
                     sourceParameter,
                     joinedParameter))
                 .SelectMany<SideJoin<TSource, TSecond>, TSecond, TResult>(
-                (Expression<Func<SideJoin<TSource, TSecond>, IEnumerable<TSecond>>>)(g => g.Joined.DefaultIfEmpty()),
+                g => g.Joined.DefaultIfEmpty(),
                 sideJoinResultSelector);
         }
 
@@ -526,7 +526,7 @@ namespace Ixriren.Framework.Linq
                     secondParameter,
                     joinedParameter))
                 .SelectMany<SideJoin<TSecond, TSource>, TSource, TResult>(
-                (Expression<Func<SideJoin<TSecond, TSource>, IEnumerable<TSource>>>)(g => g.Joined.DefaultIfEmpty()),
+                g => g.Joined.DefaultIfEmpty(),
                 sideJoinResultSelector);
         }
     }

@@ -102,8 +102,7 @@ namespace Ixriren.Framework.ServiceModel
                     behavior = client.Endpoint.Behaviors.OfType<OperationBenchmarkClientBehavior>().SingleOrDefault();
                     if (behavior == null)
                     {
-                        KeyedByTypeCollection<IEndpointBehavior> behaviors = client.Endpoint.Behaviors;
-                        behaviors.Add(behavior = new OperationBenchmarkClientBehavior());
+                        client.Endpoint.Behaviors.Add(behavior = new OperationBenchmarkClientBehavior());
                     }
                 }
             }

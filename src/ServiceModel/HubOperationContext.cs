@@ -65,7 +65,7 @@ namespace Ixriren.Framework.ServiceModel
             // implements IHubServiceHost.
             if (hubServiceHost == null)
             {
-                throw ServiceModelException.Create_InvalidHost(owner.Host != null ? (object)owner.Host.GetType() : (object)null);
+                throw ServiceModelException.Create_InvalidHost(owner.Host != null ? owner.Host.GetType() : null);
             }
 
             if (hubServiceHost.CurrentHub == null)

@@ -94,8 +94,7 @@ namespace Ixriren.Framework.Services
                     {
                         // The type is looked up again from its assembly-qualified name when the
                         // instance is created, using the value set just below.
-                        var instance = Activator.CreateInstance(Type.GetType(x.TypeAsString));
-                        return instance;
+                        return Activator.CreateInstance(Type.GetType(x.TypeAsString));
                     };
 
                 var svc = CreateServiceInstanceDefinition(tImplementation, serviceName, creator);
@@ -874,7 +873,7 @@ namespace Ixriren.Framework.Services
 
 
                 CheckOrStart();
-                var query = _instancesService.Values
+                return _instancesService.Values
                             .Select(svc => new { svc, args = GetDescription(svc) })
                             .Where(a => a.svc.ActualInstance != null)
                             .Select(a => new ServiceInformation
@@ -886,8 +885,6 @@ namespace Ixriren.Framework.Services
                                 Description = a.args[0],
                                 Dependencies = a.args[1]
                             });
-
-                return query;
             }
         }
 

@@ -31,7 +31,7 @@ namespace Ixriren.Framework.ServiceModel.Dispatcher
                 // Looked up on first use from the current host hub rather than at construction:
                 // the hub of a HubServiceHost, else the default WCF host hub.
                 if (_logSource == null)
-                    _logSource = ((Ixriren.Framework.Services.IApplicationServiceHost)((OperationContext.Current.Host as IHubServiceHost)?.CurrentHub ?? HubServiceHost<Ixriren.Framework.Services.Configurator.WcfHostConfigurator>.CurrentServiceHostHub)).GetService<Ixriren.Framework.Services.Log.ILogService>().GetLogSource(ServiceModelLogSourceReference.Instance.SourceCode);
+                    _logSource = ((OperationContext.Current.Host as IHubServiceHost)?.CurrentHub ?? HubServiceHost<Ixriren.Framework.Services.Configurator.WcfHostConfigurator>.CurrentServiceHostHub).GetService<Ixriren.Framework.Services.Log.ILogService>().GetLogSource(ServiceModelLogSourceReference.Instance.SourceCode);
                 return _logSource;
             }
         }
@@ -66,7 +66,7 @@ namespace Ixriren.Framework.ServiceModel.Dispatcher
                         throw;
                     }
                 },
-                () => invokeResult.Yield().Union((IEnumerable<object>)invokeOutputs));
+                () => invokeResult.Yield().Union(invokeOutputs));
 
             outputs = invokeOutputs;
             return invokeResult;
@@ -124,7 +124,7 @@ namespace Ixriren.Framework.ServiceModel.Dispatcher
                         throw;
                     }
                 },
-                () => invokeResult.Yield().Union((IEnumerable<object>)invokeOutputs));
+                () => invokeResult.Yield().Union(invokeOutputs));
 
             outputs = invokeOutputs;
             return invokeResult;

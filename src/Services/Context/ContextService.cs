@@ -138,7 +138,7 @@ namespace Ixriren.Framework.Services.Context
                 // Get goes through the lazy loader, so an unregistered T gets the default strategy
                 // here.
                 StrategyKey<T> sk = (StrategyKey<T>)_cacheStrategies.Get(new StrategyKey<T>());
-                sk.Strategy.PutContext<T>(this.CurrentHub, this.CurrentCache, (T)context);
+                sk.Strategy.PutContext<T>(this.CurrentHub, this.CurrentCache, context);
             }
             finally
             {

@@ -45,7 +45,7 @@ namespace Ixriren.Framework.Services.Context
 
         public IContext GetContext(IHub hub, Collections.Caches.ICache<object, object> cache)
         {
-            return (IContext)Strategy.GetContext<T>(hub, cache);
+            return Strategy.GetContext<T>(hub, cache);
         }
 
         public bool TryGetContext(IHub hub, ICache<object, object> cache, out IContext context)
@@ -53,7 +53,7 @@ namespace Ixriren.Framework.Services.Context
             T localContext;
             bool retrieved = Strategy.TryGetContext<T>(hub, cache, out localContext);
             // Non-generic view for callers that hold only a Type.
-            context = (IContext) localContext;
+            context = localContext;
             return retrieved;
         }
 

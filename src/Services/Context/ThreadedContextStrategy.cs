@@ -38,9 +38,8 @@ namespace Ixriren.Framework.Services.Context
                 if (storage.TryGet(key, out value))
                 {
                     ThreadedContextInfo tmpContext = (ThreadedContextInfo)value;
-                    DateTime now = DateTime.Now;
                     // Reads refresh LastAccess as well as writes.
-                    tmpContext.LastAccess = now;
+                    tmpContext.LastAccess = DateTime.Now;
                     context = (T)tmpContext.CurrentContext;
                     return true;
                 }

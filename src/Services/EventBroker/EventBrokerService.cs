@@ -19,7 +19,7 @@ namespace Ixriren.Framework.Services.EventBroker
 		/// Initializes a new instance of the <see cref="EventBrokerService"/> class.
 		/// </summary>
 		public EventBrokerService()
-			: base((ILogSourceReference)ServicesLogSourceReference.Instance)
+			: base(ServicesLogSourceReference.Instance)
 		{
 		}
 

@@ -23,7 +23,7 @@ namespace Ixriren.Framework.Services.Extensibility
 		/// Initializes a new instance of the <see cref="ExtensibilityService"/> class.
 		/// </summary>
 		public ExtensibilityService()
-			: base((ILogSourceReference)ServicesLogSourceReference.Instance)
+			: base(ServicesLogSourceReference.Instance)
 		{
 		}
 

@@ -326,7 +326,7 @@ namespace Ixriren.Framework.Services.Log
                 {
                     // The category value goes through GetLogSource, so reading it creates and
                     // caches a LogSourceInstance for a configured source that was never requested.
-                    var source = logSourceCode == RootLogSourceReference.Instance.SourceCode ? _rootSource as LogSourceInstanceBase : GetLogSource(logSourceCode) as LogSourceInstanceBase;
+                    var source = logSourceCode == RootLogSourceReference.Instance.SourceCode ? _rootSource : GetLogSource(logSourceCode) as LogSourceInstanceBase;
                     if (source == null)
                         return null;
                     return source.Categories;

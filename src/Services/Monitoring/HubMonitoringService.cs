@@ -239,7 +239,7 @@ namespace Ixriren.Framework.Services.Monitoring
 
 				if (_configuration.MonitoredServices.AutoIncludeRunning)
 				{
-					monitoredServices = monitoredServices.Union(((IHubAdmin)CurrentHub).InstanceServices
+					monitoredServices = monitoredServices.Union(CurrentHub.InstanceServices
 																		.Where(si => si.Instance is IHealthMonitorable)
 																		.Select(si => si.RegisterAs));
 				}
@@ -276,7 +276,7 @@ namespace Ixriren.Framework.Services.Monitoring
 		/// </summary>
 		public IEnumerable<string> Services
 		{
-			get { return ((IHubAdmin)CurrentHub).InstanceServices.Where(si => si.Instance is IMonitorable).Select(si => si.RegisterAs); }
+			get { return CurrentHub.InstanceServices.Where(si => si.Instance is IMonitorable).Select(si => si.RegisterAs); }
 		}
 
 		/// <summary>
@@ -337,7 +337,7 @@ namespace Ixriren.Framework.Services.Monitoring
 
 			monitorableFunc.Add(MONITORABLE_REMOTE_ENABLED, () => { return _configuration.Remote.Enabled; });
 			monitorableFunc.Add(MONITORABLE_REMOTE_URI, () => { return _serviceHostUri; });
-			monitorableFunc.Add(MONITORABLE_REMOTE_EXCEPTION, () => { return _serviceHostException == null ? null : (object)_serviceHostException.Message; });
+			monitorableFunc.Add(MONITORABLE_REMOTE_EXCEPTION, () => { return _serviceHostException == null ? null : _serviceHostException.Message; });
 			monitorableFunc.Add(MONITORABLE_REMOTE_STATE, () => { return _serviceHost == null ? (CommunicationState?)null : _serviceHost.State; });
 		}
 

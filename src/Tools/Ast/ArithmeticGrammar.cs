@@ -97,10 +97,7 @@ namespace Ixriren.Framework.Tools.Ast
 			// The nodes read the token values of these terminals: they get no AST node of their own.
 			Identifier.SetFlag(TermFlags.NoAstNode);
 			Number.SetFlag(TermFlags.NoAstNode);
-			NumberLiteral number = Number;
-			TypeCode[] defaultIntTypes = new TypeCode[1];
-			defaultIntTypes[0] = TypeCode.Decimal;
-			number.DefaultIntTypes = defaultIntTypes;
+			Number.DefaultIntTypes = new[] { TypeCode.Decimal };
 		}
 		private void EndInitialize()
 		{
