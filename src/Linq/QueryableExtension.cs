@@ -370,12 +370,12 @@ namespace Ixriren.Framework.Linq
             // The left join gives every matched pair and every unmatched source element once; the
             // elements of second without a match follow, projected with default(TSource) as the
             // left value, so no row is repeated or collapsed.
-            var sj = Expression.Parameter(typeof(SideJoin<TSecond, TSource>), "sj");
+            var sideJoinParameter = Expression.Parameter(typeof(SideJoin<TSecond, TSource>), "sj");
             var unmatched = Expression.Lambda<Func<SideJoin<TSecond, TSource>, TResult>>(
                 resultSelector.Body
                     .ReplaceParameter(resultSelector.Parameters.First(), Expression.Default(typeof(TSource)))
-                    .ReplaceParameter(resultSelector.Parameters.Last(), Expression.Property(sj, "Source")),
-                sj);
+                    .ReplaceParameter(resultSelector.Parameters.Last(), Expression.Property(sideJoinParameter, "Source")),
+                sideJoinParameter);
             return
                 source
                 .LeftJoin(second, sourceKeySelector, secondKeySelector, resultSelector)
